@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ResponseCode
+{
+	// OK!
+	public const int OK = 200;
+}
