@@ -766,7 +766,7 @@ public class Card
 		damageReactionCount = 20;
 		if( damage == 0 ) return;
 		
-		DamageEffectManager.AddDamage(damage, pos.x + 64, pos.y + 64);
+		DamageEffectManager.AddDamage(damage, pos.x + 64, pos.y + 64, 0);
 	}
 
 	public void InitAddDamage()

@@ -126,7 +126,7 @@ public class CardImageManager
 	{
 		rotationY = MathHelper.ClampAngle(rotationY); //回転角度0～2πに補正
 		
-		if (rotationY >= MathHelper.PIdiv2 && rotationY < MathHelper.PI * 3f / 2f)
+		if (rotationY >= Mathf.PI / 2f && rotationY < Mathf.PI * 3f / 2f)
 		{
 			//裏面を表示
 			return false;

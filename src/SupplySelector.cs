@@ -241,7 +241,7 @@ public class SupplySelector {
 		sbarValue = 0.0f;
 
 		cardList.Clear();
-		for (Card.ID i=Card.ID.Start; i<Card.ID.MAX; ++i) {
+		for (Card.ID i=Card.ID.Start; i<Card.ID.Max; ++i) {
 			var card = CardFactory.CreateCard(i, CardGlobal.langage, null, null);
 			if (CanGet(card)) {
 				card.isSelector = true;
@@ -260,7 +260,7 @@ public class SupplySelector {
 	}
 
 	private static void OnButtonGetSupply(Card card) {
-		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.LocalSlide) {
+		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) {
 			GlobalRPC.SlideCardRPC(card.id, SlideTextureManager.TYPE.BOTTOM_TO_TOP, false);
 		}
 		CardGlobal.playerDataOwn.GetSupply(card.id, false);
@@ -270,7 +270,7 @@ public class SupplySelector {
 	}
 
 	private static void OnButtonGetRemodel(Card card) {
-		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.LocalSlide) {
+		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) {
 			GlobalRPC.SlideCardRPC(card.id, SlideTextureManager.TYPE.BOTTOM_TO_TOP, false);
 		}
 		CardGlobal.playerDataOwn.GetRemodel(card.id);
@@ -279,7 +279,7 @@ public class SupplySelector {
 	}
 
 	private static void OnButtonPresentForYou(Card card) {
-		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.LocalSlide) {
+		if (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) {
 			GlobalRPC.SlideCardRPC(card.id, SlideTextureManager.TYPE.BOTTOM_TO_TOP, false);
 		}
 		CardGlobal.playerDataOwn.GetSupplyToOpponentHand(card.id);

@@ -157,7 +157,7 @@ public class GameScreen : BaseScreen
 		return (GlobalRPC.isTimeLimit && (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) && GlobalRPC.IsOwnTurn() && 
 			        (GlobalRPC.modeOpponent != GlobalRPC.Mode.DiscardSelector) && 
 			        (GlobalRPC.modeOwn != GlobalRPC.Mode.WaitOpponentSelectBlocker) && 
-			        (GlobalRPC.modeOwn < GlobalRPC.Mode.SelectTarget));
+			        (GlobalRPC.modeOwn < GlobalRPC.Mode.EndGame));
 	}
 
 	/// <summary>
@@ -188,7 +188,7 @@ public class GameScreen : BaseScreen
 		return (GlobalRPC.isTimeLimit && (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) && GlobalRPC.IsOpponentTurn() && 
 			        (GlobalRPC.modeOwn != GlobalRPC.Mode.DiscardSelector) && 
 			        (GlobalRPC.modeOpponent != GlobalRPC.Mode.WaitOpponentSelectBlocker)&& 
-			        (GlobalRPC.modeOwn < GlobalRPC.Mode.SelectTarget));
+			        (GlobalRPC.modeOwn < GlobalRPC.Mode.EndGame));
 	}
 
 	/// <summary>
@@ -1550,9 +1550,9 @@ public class GameScreen : BaseScreen
 		//ゲーム終了
 		if (Network.isServer || GlobalRPC.networkMode == GlobalRPC.NetworkMode.Offline)
 		{
-			if ((((int)GlobalRPC.modeOwn >= (int)GlobalRPC.Mode.StartTurn) && (int)GlobalRPC.modeOwn < (int)GlobalRPC.Mode.SelectTarget) || (GlobalRPC.modeOwn == GlobalRPC.Mode.WaitOpponentEndTurn))
+			if ((((int)GlobalRPC.modeOwn >= (int)GlobalRPC.Mode.StartTurn) && (int)GlobalRPC.modeOwn < (int)GlobalRPC.Mode.EndGame) || (GlobalRPC.modeOwn == GlobalRPC.Mode.WaitOpponentEndTurn))
 			{
-				if ((((int)GlobalRPC.modeOpponent >= (int)GlobalRPC.Mode.StartTurn) && (int)GlobalRPC.modeOpponent < (int)GlobalRPC.Mode.SelectTarget) || (GlobalRPC.modeOpponent == GlobalRPC.Mode.WaitOpponentEndTurn))
+				if ((((int)GlobalRPC.modeOpponent >= (int)GlobalRPC.Mode.StartTurn) && (int)GlobalRPC.modeOpponent < (int)GlobalRPC.Mode.EndGame) || (GlobalRPC.modeOpponent == GlobalRPC.Mode.WaitOpponentEndTurn))
 				{
 					if (GlobalRPC.isGiveupOwn)
 					{
@@ -1666,7 +1666,7 @@ public class GameScreen : BaseScreen
 		
 		GUIHelper.DrawTexture(screenRect, CardTextureManager.GetBackTexture());
 
-		if (Env.GetEnvKind() == Env.KIND.debug)
+		if (Env.GetEnvKind() == Env.Kind.debug)
 		{
 			float y = 0.0f;
 			GUIHelper.LabelOutline(new Vector2(screenRect.width, y), "Network.isClient : " + Network.isClient, 20, Color.white, Color.black, GUIHelper.TextAlign.Right);
@@ -1706,8 +1706,8 @@ public class GameScreen : BaseScreen
 			return;
 		}
 		
-		if ((int)GlobalRPC.modeOwn < (int)GlobalRPC.Mode.GetAllCardFinish ||
-		    (int)GlobalRPC.modeOpponent < (int)GlobalRPC.Mode.GetAllCardFinish) 
+		if ((int)GlobalRPC.modeOwn < (int)GlobalRPC.Mode.FinishCreateAllCard ||
+		    (int)GlobalRPC.modeOpponent < (int)GlobalRPC.Mode.FinishCreateAllCard) 
 		{
 			Nowloading.Draw (CardStrings.GetString (CardStrings.ID.対戦相手を待っています, CardGlobal.langage));
 			return;
@@ -2771,7 +2771,7 @@ public class GameScreen : BaseScreen
 			
 			if (cardOffense.IsExistSkill(Card.SkillID.Prey))
 			{
-				cardOffense.AddDamage(cardOffense.revisedHp, null);
+				cardOffense.AddDamage(cardOffense.revisedHp, null, null);
 				if (cardOffense.totalHp <= 0)
 				{
 					cardOffense.isCompleteCombat = true;
@@ -2788,7 +2788,7 @@ public class GameScreen : BaseScreen
 				
 				if (cardDefense.IsExistSkill(Card.SkillID.Prey))
 				{
-					cardDefense.AddDamage(cardDefense.revisedHp, null);
+					cardDefense.AddDamage(cardDefense.revisedHp, null, null);
 					if (cardDefense.totalHp <= 0)
 					{
 						cardDefense.isCompleteCombat = true;
@@ -2880,13 +2880,13 @@ public class GameScreen : BaseScreen
 									if (cardDefense != cardDefenseList[cardDefenseList.Count - 1] || cardOffense.IsExistSkill(Card.SkillID.OverAttack))
 									{
 										damageRest -= cardDefense.totalHp;
-										cardDefense.AddDamage(cardDefense.totalHp, cardOffense);
+										cardDefense.AddDamage(cardDefense.totalHp, cardOffense, null);
 										
 										continue;
 									}
 								}
 									
-								cardDefense.AddDamage(damageRest, cardOffense);
+								cardDefense.AddDamage(damageRest, cardOffense, null);
 								damageRest = 0;
 								break;
 							}
@@ -2942,7 +2942,7 @@ public class GameScreen : BaseScreen
 								}
 							}
 							
-							cardOffense.TmpAddDamage(cardDefense.totalSt, cardDefense);
+							cardOffense.TmpAddDamage(cardDefense.totalSt, cardDefense, null);
 						}
 					}
 				}
@@ -2987,7 +2987,7 @@ public class GameScreen : BaseScreen
 							{
 								foreach (KeyValuePair<Card.ID, int> cardIDAndNum in SupplySelector.GetCardIdList())
 								{
-									if (cardIDAndNum.Key == Card.ID.StrengthenMana && cardIDAndNum.Value >= 1)
+									if (cardIDAndNum.Key == Card.ID.ManaSeed && cardIDAndNum.Value >= 1)
 									{
 										CardGlobal.playerDataOpponent.GetSupplyToOpponentHand(cardIDAndNum.Key);
 										isGet = true;

@@ -11,7 +11,7 @@ public class AlbumScreen : BaseScreen
 
 	private int pageNow;
 	private float pageScroll;
-	private readonly int PAGE_MAX = (int)Card.ID.ID_MAX / CARD_NUM_BY_PAGE;
+	private readonly int PAGE_MAX = (int)Card.ID.Max / CARD_NUM_BY_PAGE;
 
 	private float offsetByCardX = 5;
 	private float offsetByCardY = 5;
@@ -102,7 +102,7 @@ public class AlbumScreen : BaseScreen
 	{
 		Rect screenRect = GUIHelper.GetScreenAreaRect();
 
-		for (Card.ID id = Card.ID.Start; id < Card.ID.ID_MAX; id++) {
+		for (Card.ID id = Card.ID.Start; id < Card.ID.Max; id++) {
 			int idInt = (int)id;
 			int page = idInt / (CARD_NUM_BY_PAGE);
 			int locIntX = (idInt % (CARD_NUM_BY_PAGE)) % CARD_NUM_X;

@@ -203,7 +203,7 @@ public class BaseScreen : MonoBehaviour
 	/// <param name="text">ツイートするテキスト</param>
 	public void Tweet(string text)
 	{
-		if (Env.GetEnvKind() == Env.EnvKind.Retail) {
+		if (Env.GetEnvKind() == Env.Kind.Retail) {
 			Singleton<SysTwitter>.I.PostTweet(text);
 		}
 	}

@@ -312,7 +312,7 @@ public class CardUse
                 else if (card.id == Card.ID.ExcessManaExtraction)
                 {
                     CardGlobal.playerDataOwn.TranslateCardHandToGarbage(card.guid);
-                    HandSelector.StartSelector(HandSelector.Type.ExcessManaExtraction, 1);
+                    HandSelector.StartSelector(HandSelector.Type.ExcessManaExtraction, 1, false);
                 }
                 else if (card.id == Card.ID.Remodel)
                 {
@@ -321,7 +321,7 @@ public class CardUse
                     //山札の上からカードをめくる
                     CardGlobal.playerDataOwn.DealCardDeckToHand(card.param);
 
-                    HandSelector.StartSelector(HandSelector.Type.Remodel, 1);
+                    HandSelector.StartSelector(HandSelector.Type.Remodel, 1, false);
                 }
                 else if (card.id == Card.ID.SpeedReading)
                 {
@@ -333,7 +333,7 @@ public class CardUse
                     CardGlobal.playerDataOwn.TranslateCardHandToGarbage(card.guid);
                     CardGlobal.playerDataOwn.DealCardDeckToHand(
                         card.param,
-                        delegate { DiscardSelector.StartSelector(card.param2); });
+                        delegate { DiscardSelector.StartSelector(card.param2, false); });
                 }
                 else if (card.id == Card.ID.UseYourGrandma)
                 {

@@ -138,7 +138,7 @@ public class CardSkillUse
 		// 対象がプレイヤーとなるカード使用時は、使用者に関わらず自分を経由させておく（ネットワーク時）
 		// 自分の使用なら右から左へ。相手の使用なら左から右へアニメーション。
 		if(useCard.controller == CardGlobal.playerDataOwn) {
-			if(GlobalRPC.networkMode == GlobalRPC.NetworkMode.Server) {
+			if(GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) {
 				// ネットワーク
 				GlobalRPC.SlideCardRPC(useCard.id, SlideTextureManager.TYPE.RIGHT_TO_LEFT, false);
 			}

@@ -57,7 +57,7 @@ public class RoomHostOptionWindow : Window
 
 		if(texWin != null)
 		{
-			Destroy(texWin);
+			Object.Destroy(texWin);
 			texWin = null;
 		}
 		if(onCloseFinish != null)
@@ -263,7 +263,7 @@ public class RoomHostOptionWindow : Window
 					{
 						SE.Play(SE.ID.Click);
 						
-						if(CardGlobal.roomMove == CardGlobal.Move.None)
+						if(CardGlobal.roomMove == CardGlobal.Move.Random)
 						{
 							CardGlobal.roomMove = CardGlobal.Move.First;
 						}
