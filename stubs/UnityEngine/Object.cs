@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		public string name { get; set; } = "";
 
 		internal bool destroyed;
 

@@ -1,0 +1,8 @@
+/// <summary>
+/// ゲーム言語(CardStringsの列番号)
+/// </summary>
+public enum CardLangage
+{
+	Japanese = 0,
+	English = 1,
+}
