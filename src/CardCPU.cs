@@ -253,7 +253,7 @@ public class CardCPU
 				{
 					GlobalRPC.SlideCardRPC(id, SlideTextureManager.TYPE.BOTTOM_TO_TOP, false);
 					cpu.GetSupply(id);
-					SetCpuTurnMode(CpuTurnMode.Buy, 0.8f);
+					SetCpuTurnMode(CpuTurnMode.Buy, 1.5f);
 				}
 				else
 				{

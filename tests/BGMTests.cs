@@ -8,6 +8,7 @@ public class BGMTests
 	{
 		Player.Reset();
 		BGM.Init();
+		BGM.SetVolume(1f);	// a Boot run before sets the saved volume
 		BGM.Play(BGM.ID.Title);
 		AudioSource source = GameObject.Find("BGM(Clone)").GetComponent<AudioSource>();
 		Assert.Equal("Title", source.clip.name);

@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The Boot job through the player, with the web server stand-in serving files each test writes.
+public class BootTests : IDisposable
+{
+	private readonly string dir = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+	private readonly string[] envNames = { "PUMPKIN_DATA", "PUMPKIN_SERVER", "LANG" };
+	private readonly string[] envSaved;
+	private readonly StubServer server;
+
+	public BootTests()
+	{
+		envSaved = envNames.Select(Environment.GetEnvironmentVariable).ToArray();
+		Directory.CreateDirectory(Path.Combine(dir, "PumpkinAndroid"));
+		server = StubServer.Start(dir, 0);
+		Environment.SetEnvironmentVariable("PUMPKIN_DATA", Path.Combine(dir, "data"));
+		Environment.SetEnvironmentVariable("PUMPKIN_SERVER", server.Url);
+		Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
+		CardGlobal.langageSave = "";	// as at the app's start: no language chosen before the save is read
+		Serve("adStatus.txt", "{\"response_code\":\"200\",\"admobBannerRate\":\"70\",\"appcBannerRate\":\"30\"}");
+		Serve("checkNews.txt", "{\"response_code\":\"200\",\"news\":[]}");
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+		for (int i = 0; i < envNames.Length; i++) {
+			Environment.SetEnvironmentVariable(envNames[i], envSaved[i]);
+		}
+		Directory.Delete(dir, true);
+	}
+
+	private void Serve(string file, string json)
+	{
+		File.WriteAllText(Path.Combine(dir, "PumpkinAndroid", file), json);
+	}
+
+	private void ServeUpdate(string code, string version)
+	{
+		Serve("checkUpdate.txt", "{\"response_code\":\"" + code + "\",\"app_version\":\"" + version + "\",\"message\":\"新しい版があります\","
+			+ "\"message_font_size\":\"32\",\"yes\":\"はい\",\"no\":\"いいえ\",\"url\":\"http://store.example/pumpkin\"}");
+	}
+
+	// Boot asked for the Logo scene (not in this build)
+	private static bool WentOn()
+	{
+		return Player.Log.Any(l => l.StartsWith("Level 'Logo'"));
+	}
+
+	[Fact]
+	public void NewerVersionOpensTheUpdateWindowAndYesOpensTheStore()
+	{
+		ServeUpdate("200", "9.0");
+		CardGlobal.admobBannerRate = CardGlobal.appcBannerRate = 50;
+		Player.Open("Boot");
+		Assert.Contains("label \"新しい版があります\"", Player.Screen());
+		Assert.False(WentOn());
+		Assert.Equal(70, CardGlobal.admobBannerRate);
+		Assert.Equal(30, CardGlobal.appcBannerRate);
+
+		Player.Run("tap 570 565");	// はい
+		Assert.Contains("OpenURL: http://store.example/pumpkin", Player.Log);
+		Assert.True(WentOn());
+	}
+
+	[Fact]
+	public void UnreadNewsIsToldOnceAndMarkedRead()
+	{
+		ServeUpdate("200", CardConsts.GetAppVersion());
+		Serve("checkNews.txt", "{\"response_code\":\"200\",\"news\":[{\"id\":\"news_t\",\"open_time\":\"2016-01-01 00:00:00\",\"close_time\":\"2099-12-31 23:59:59\",\"messages\":["
+			+ "{\"CharaID\":\"UnityChan\",\"FaceID\":\"Egao\",\"FacePlace\":\"OverCenter\",\"text\":\"一つ目\",\"fontSize\":\"28\",\"textSpeed\":\"100\"},"
+			+ "{\"CharaID\":\"UnityChan\",\"FaceID\":\"Normal\",\"FacePlace\":\"OverCenter\",\"text\":\"二つ目\",\"fontSize\":\"28\",\"textSpeed\":\"100\"}]}]}");
+		Player.Open("Boot");
+		Player.Run("wait 1");
+		Assert.Contains("label \"一つ目\"", Player.Screen());
+		Player.Run("tap 680 450");
+		Assert.Contains("label \"二つ目\"", Player.Screen());
+		Assert.False(WentOn());
+		Player.Run("tap 680 450");
+		Assert.True(WentOn());
+
+		Player.Open("Boot");	// the next start
+		Player.Run("wait 1");
+		Assert.Equal(2, CardGlobal.bootCount);
+		Assert.DoesNotContain("一つ目", Player.Screen());
+		Assert.True(WentOn());
+	}
+
+	[Fact]
+	public void ResponseCodeErrorShowsAWindowAndClosingGoesOn()
+	{
+		ServeUpdate("500", CardConsts.GetAppVersion());
+		Player.Open("Boot");
+		Assert.Contains("label \"RESPONSE CODE ERROR\"", Player.Screen());
+
+		Player.Run("tap 682 575");	// close
+		Player.Run("wait 1");
+		Assert.True(WentOn());
+	}
+
+	[Fact]
+	public void ServerDownGoesOnWithoutAWindow()
+	{
+		server.Stop();
+		Player.Open("Boot");
+		Player.Run("wait 3");
+		Assert.True(WentOn());
+		Assert.Equal(0, WindowManager.GetWindowNum());
+	}
+
+	[Fact]
+	public void EnglishSkipsTheChecks()
+	{
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		ServeUpdate("200", "9.0");
+		Player.Open("Boot");
+		Assert.True(WentOn());
+		Assert.Equal(0, WindowManager.GetWindowNum());
+	}
+}
