@@ -92,12 +92,15 @@ public class CardDreamDivination
 		GUIHelper.FillRect(screenRect, new Color(0, 0, 0, 0.5f));
 		GUIHelper.Button(screenRect);
 
+		//ガイド文が無い言語はカードの説明文
 		string guide = string.Format(CardStrings.GetString(CardStrings.ID.夢占いのガイド文, CardGlobal.langage), lookCardList.Count);
+		int guideFontSize = 26;
 		if (guide == string.Empty)
 		{
 			guide = useCard.comment;
+			guideFontSize = 18;
 		}
-		GUIHelper.LabelOutline(new Vector2(screenRect.center.x, 55.0f), guide, 26, Color.white, Color.black, GUIHelper.TextAlign.Center);
+		GUIHelper.LabelOutline(new Vector2(screenRect.center.x, 55.0f), guide, guideFontSize, Color.white, Color.black, GUIHelper.TextAlign.Center);
 
 		float margin = 60.0f;
 		float cardWidth = CardImageManager.SETUMEI_SIZE_WIDTH;
@@ -130,8 +133,9 @@ public class CardDreamDivination
 					useCard.owner.TranslateCardDeckToGarbage(card.guid);
 					garbageCardList.Add(card);
 				}
+
 				//山札へ戻す
-				else if (GUIHelper.Button(new Rect(cardX + buttonWidth + 10.0f, buttonY, buttonWidth, buttonHeight), CardStrings.GetString(CardStrings.ID.夢占いの選択文_山札へ戻す, CardGlobal.langage), CardConsts.ColorButtonBack, CardConsts.ColorButtonText, 22, 3.0f))
+				if (GUIHelper.Button(new Rect(cardX + buttonWidth + 10.0f, buttonY, buttonWidth, buttonHeight), CardStrings.GetString(CardStrings.ID.夢占いの選択文_山札へ戻す, CardGlobal.langage), CardConsts.ColorButtonBack, CardConsts.ColorButtonText, 22, 3.0f))
 				{
 					SE.Play(SE.ID.Click);
 					useCard.owner.TranslateCardDeckToTmp(card.guid);
