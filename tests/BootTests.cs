@@ -120,4 +120,22 @@ public class BootTests : IDisposable
 		Assert.True(WentOn());
 		Assert.Equal(0, WindowManager.GetWindowNum());
 	}
+
+	[Fact]
+	public void WWWRequestGetsTheFileOrAnErrorAfterItsRetries()
+	{
+		Serve("checkUpdate.txt", "served text");
+		Player.Reset();
+		WWWRequest request = WWWRequest.CreateAndRequest(URLs.GetURL(URLs.CheckUpdate));
+		Player.Frames(30);
+		Assert.Equal(WWWRequest.STATE.RESPONSE, request.state);
+		Assert.Equal("served text", request.GetText());
+
+		server.Stop();
+		request = WWWRequest.CreateAndRequest(URLs.GetURL(URLs.CheckUpdate));
+		Player.Frames(40);	// each try fails at its first look (0.2 s); the retries follow
+		Assert.Equal(WWWRequest.STATE.REQUEST, request.state);
+		Player.Frames(40);
+		Assert.Equal(WWWRequest.STATE.ERROR, request.state);
+	}
 }
