@@ -7,7 +7,7 @@ public class FloatHelper
 {
 	public static float Lerp(float from, float to, float t)
 	{
-		return from + (to - from) * Mathf.Clamp01(t);
+		return Mathf.Lerp(from, to, t);
 	}
 
 	// 目標との差がsnap以下ならば目標値にする
@@ -25,6 +25,6 @@ public class FloatHelper
 		if ((to - from).magnitude <= snap) {
 			return to;
 		}
-		return from + (to - from) * Mathf.Clamp01(t);
+		return Vector2.Lerp(from, to, t);
 	}
 }
