@@ -11,10 +11,7 @@ public class CardCPUTests
 	// the menu's CPU practice: the Game scene in CPUと練習 mode, after Boot as on the device
 	private static void OpenGame()
 	{
-		Player.Open("Boot");
-		CardGlobal.langage = CardLangage.English;
-		CardGlobal.gameMode = CardGlobal.GameMode.CPUと練習;
-		Player.Run("load Game");
+		Games.Open(CardGlobal.GameMode.CPUと練習, CardLangage.English);
 	}
 
 	private static bool IsOwnMainPhase()

@@ -7,14 +7,9 @@ public class MatchingRateTests
 	[Fact]
 	public void PenaltyPanelCountsToTheNewRateUntilTheTalkEnds()
 	{
-		Player.Open("Boot");	// keeps GlobalRPC alive, as on the device
-		CardGlobal.langage = CardLangage.Japanese;
-		CardGlobal.gameMode = CardGlobal.GameMode.チュートリアル;
-		Player.Run("load Game");
+		Games.Open(CardGlobal.GameMode.チュートリアル, CardLangage.Japanese);
 		Player.Run("wait 3");
-		for (int i = 0; i < 30 && TalkSystem.GetPhraseCount() > 0; i++) {
-			Player.Run("tap 680 450");
-		}
+		Games.TapThroughTalk();
 
 		CardGlobal.matchingRate = 1000;
 		CardGlobal.matchingRatePenaltyFlag = true;

@@ -38,10 +38,7 @@ public class SpecialCardTests
 	// the player's main phase of a CPU practice game, with both fields empty and the CPU holding nothing
 	private static void OwnMainPhase()
 	{
-		Player.Open("Boot");
-		CardGlobal.langage = CardLangage.Japanese;
-		CardGlobal.gameMode = CardGlobal.GameMode.CPUと練習;
-		Player.Run("load Game");
+		Games.Open(CardGlobal.GameMode.CPUと練習, CardLangage.Japanese);
 		RunUntil(IsOwnMainPhase);
 		Own.field.RemoveAllCard();
 		Cpu.field.RemoveAllCard();

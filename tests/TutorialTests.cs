@@ -48,9 +48,7 @@ public class TutorialTests
 
 	private static void OpenGame(CardGlobal.GameMode mode)
 	{
-		Player.Open("Boot");	// keeps GlobalRPC alive, as on the device
-		CardGlobal.gameMode = mode;
-		Player.Run("load Game");
+		Games.Open(mode);
 		Player.Run("wait 2");
 	}
 

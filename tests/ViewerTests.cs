@@ -7,20 +7,10 @@ public class ViewerTests
 	// own turn, main phase, the tutorial's first talk told; hand: 魔力の種, 黒猫, 魔力の種 x3
 	private static NetworkPlayerData OpenGame()
 	{
-		Player.Open("Boot");	// keeps GlobalRPC alive, as on the device
-		CardGlobal.langage = CardLangage.Japanese;
-		CardGlobal.gameMode = CardGlobal.GameMode.チュートリアル;
-		Player.Run("load Game");
+		Games.Open(CardGlobal.GameMode.チュートリアル, CardLangage.Japanese);
 		Player.Run("wait 3");
-		TapThroughTalk();
+		Games.TapThroughTalk();
 		return CardGlobal.playerDataOwn;
-	}
-
-	private static void TapThroughTalk()
-	{
-		for (int i = 0; i < 30 && TalkSystem.GetPhraseCount() > 0; i++) {
-			Player.Run("tap 680 450");
-		}
 	}
 
 	[Fact]
@@ -56,7 +46,7 @@ public class ViewerTests
 		Assert.Equal(1, own.mana);
 		Assert.Equal(4, own.hand.GetCardNum());
 		Assert.Equal(1, own.garbageTmp.GetCardNum());
-		TapThroughTalk();
+		Games.TapThroughTalk();
 
 		Player.Run("tap 400 700");	// 黒猫
 		Assert.Contains("button \"召喚\" 1145,170 200x100\n", Player.Screen());
@@ -97,7 +87,7 @@ public class ViewerTests
 		NetworkPlayerData own = OpenGame();
 		Player.Run("tap 400 700");
 		Player.Run("tap 1245 100");	// 魔力抽出: the seed goes to 一時捨て山
-		TapThroughTalk();
+		Games.TapThroughTalk();
 
 		Player.Run("tap 1150 750");
 		string s = Player.Screen();
