@@ -1285,6 +1285,13 @@ public class Card
 				false,
 				null
 			);
+			TargetSelector.onSelectAntiMagicField = delegate(TargetSelector.Selected selected, Card selectedCard) {
+				this.useSkill = null;
+				if( onFinishOnSummon != null ) {
+					onFinishOnSummon();
+					onFinishOnSummon = null;
+				}
+			};
 			if( GlobalRPC.networkMode == GlobalRPC.NetworkMode.Offline && GlobalRPC.IsOpponentTurn() ) {
 				List<Card> cardList = CardManager.GetCardList();
 				Card maxStCard = null;

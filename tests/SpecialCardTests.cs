@@ -182,6 +182,29 @@ public class SpecialCardTests
 	}
 
 	[Fact]
+	public void FlyingSparksAtAnAntiMagicFieldSpendsItAndStillSummonsTheDragon()
+	{
+		OwnMainPhase();
+		Card minotaur = Add(Card.ID.Minotaur, Cpu, Cpu.field.AddCard);
+		minotaur.AddSkill(new Card.Skill(Card.SkillID.AntiMagicField, 1));
+		Card neck = Add(Card.ID.NeckOfTheFireDragon, Own, Own.hand.AddCard);
+		Own.mana = 3;
+		int hp = minotaur.totalHp;
+
+		Use(neck);
+		TapButton(Text(CardStrings.ID.はい));
+		Player.Run("wait 1");
+		Tap(minotaur);
+		Player.Run("wait 1");
+		Assert.False(minotaur.IsExistSkill(Card.SkillID.AntiMagicField));
+		Assert.Equal(hp, minotaur.totalHp);
+		Assert.True(Cpu.field.IsExistCard(minotaur));
+		Assert.Equal(0, Own.mana);
+		Assert.True(Own.field.IsExistCard(neck));
+		Assert.True(MainButtonsShown());
+	}
+
+	[Fact]
 	public void BlueFireDemonSacrificesTheChosenFamiliarAndHurtsItsControllerWhenNoneIsLeft()
 	{
 		OwnMainPhase();

@@ -18,6 +18,11 @@ namespace UnityEngine
 			isPlaying = clip != null;
 		}
 
+		// a one-shot plays beside the clip, silent here like Play
+		public void PlayOneShot(AudioClip clip)
+		{
+		}
+
 		public void Stop()
 		{
 			isPlaying = false;

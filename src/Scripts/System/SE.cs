@@ -58,9 +58,7 @@ public class SE : MonoBehaviour
 		AudioClip audioClip = soundList [(int)id] as AudioClip;
 		if (audioClip != null)
 		{
-			AudioSource audioSource = own.GetComponent<AudioSource> ();
-			audioSource.clip = audioClip;
-			audioSource.Play ();
+			own.GetComponent<AudioSource> ().PlayOneShot (audioClip);
 		}
 	}
 
