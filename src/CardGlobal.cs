@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -78,8 +79,8 @@ public class CardGlobal
 
     public static int heartNum = 3;               //ハートの所持数（最大3）
     public static int provisionalUseHeartNum = 0; //マッチング待ち中にハートを暫定フラグ数
-    public static string lastHeartRecoveryDateTime = System.DateTime.Now.ToString();    //最後に補充を始めた日時
-    public static string lastHeartProvisionalUseDateTime = System.DateTime.Now.ToString();    //最後に暫定フラグを建てた日時
+    public static string lastHeartRecoveryDateTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);    //最後に補充を始めた日時
+    public static string lastHeartProvisionalUseDateTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);    //最後に暫定フラグを建てた日時
 
     public static CardLangage langage = CardLangage.Japanese;		//表示言語（日本語、英語など）
 
@@ -447,7 +448,7 @@ public class CardGlobal
         if (useNum <= GetHeartNum())
         {
             provisionalUseHeartNum += useNum;
-            lastHeartProvisionalUseDateTime = System.DateTime.Now.ToString();
+            lastHeartProvisionalUseDateTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
             return true;
         }
         return false;
@@ -459,7 +460,7 @@ public class CardGlobal
         {
             if (heartNum >= 3) //ハートが3のときだけ次のハート回復時刻が更新される
             {
-                lastHeartRecoveryDateTime = System.DateTime.Now.ToString();
+                lastHeartRecoveryDateTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
             }
 
             heartNum -= useNum;
@@ -494,7 +495,7 @@ public class CardGlobal
 
         if (heartNum < 3)
         {
-            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime);
+            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime, CultureInfo.InvariantCulture);
             DateTime nowDateTime = DateTime.Now;
             TimeSpan span = nowDateTime.Subtract(lastDateTime);
 
@@ -512,7 +513,7 @@ public class CardGlobal
                 }
 
                 //最終更新日時を回復した分だけ更新（現在日時ではない。余った分もカウントして次の回復に使用する。）
-                lastHeartRecoveryDateTime = lastDateTime.AddMinutes(addNum * 20).ToString();
+                lastHeartRecoveryDateTime = lastDateTime.AddMinutes(addNum * 20).ToString(CultureInfo.InvariantCulture);
                 Save();
             }
         }
@@ -523,7 +524,7 @@ public class CardGlobal
     {
         if (heartNum < 3)
         {
-            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime);
+            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime, CultureInfo.InvariantCulture);
             DateTime nowDateTime = DateTime.Now;
             TimeSpan span = nowDateTime.Subtract(lastDateTime);
 
@@ -544,7 +545,7 @@ public class CardGlobal
     {
         if (heartNum < 3)
         {
-            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime);
+            DateTime lastDateTime = DateTime.Parse(lastHeartRecoveryDateTime, CultureInfo.InvariantCulture);
             DateTime toDateTime = lastDateTime.AddMinutes(20);
 
             DateTime nowDateTime = DateTime.Now;
@@ -556,7 +557,7 @@ public class CardGlobal
         {
             if (provisionalUseHeartNum >= 1)
             {
-                DateTime lastDateTime = DateTime.Parse(lastHeartProvisionalUseDateTime);
+                DateTime lastDateTime = DateTime.Parse(lastHeartProvisionalUseDateTime, CultureInfo.InvariantCulture);
                 DateTime toDateTime = lastDateTime.AddMinutes(20);
 
                 DateTime nowDateTime = DateTime.Now;

@@ -137,6 +137,8 @@ public class TargetSelector {
 		if (!isFocus) return;
 
 		foreach (var card in CardManager.GetCardList()) {
+			if (!card.isSelector) continue;
+			EndSelector();
 			selected = Selected.Card;
 			selectedCard = card;
 			if (onSelect != null) {

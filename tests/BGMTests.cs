@@ -28,4 +28,20 @@ public class BGMTests
 		Assert.False(BGM.IsFade());
 		Assert.Equal(0.3f, source.volume, 3);
 	}
+
+	[Fact]
+	public void ATrackPlayedWithTheSwitchOffSoundsAtItsAdjustedVolumeWhenSwitchedOn()
+	{
+		Player.Reset();
+		BGM.Init();
+		BGM.SetVolume(1f);
+		BGM.SetPlaySwitch(false);
+		BGM.Play(BGM.ID.Game);
+		AudioSource source = GameObject.Find("BGM(Clone)").GetComponent<AudioSource>();
+		Assert.False(source.isPlaying);
+
+		BGM.SetPlaySwitch(true);
+		Assert.True(source.isPlaying);
+		Assert.Equal(0.3f, source.volume, 3);
+	}
 }

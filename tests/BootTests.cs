@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -9,6 +10,7 @@ public class BootTests : IDisposable
 	private readonly string dir = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
 	private readonly string[] envNames = { "PUMPKIN_DATA", "PUMPKIN_SERVER", "LANG" };
 	private readonly string[] envSaved;
+	private readonly CultureInfo cultureSaved = CultureInfo.CurrentCulture;
 	private readonly StubServer server;
 
 	public BootTests()
@@ -27,6 +29,7 @@ public class BootTests : IDisposable
 	public void Dispose()
 	{
 		server.Stop();
+		CultureInfo.CurrentCulture = cultureSaved;
 		for (int i = 0; i < envNames.Length; i++) {
 			Environment.SetEnvironmentVariable(envNames[i], envSaved[i]);
 		}
@@ -99,6 +102,43 @@ public class BootTests : IDisposable
 		Player.Run("tap 682 575");	// close
 		Player.Run("wait 1");
 		Assert.True(WentOn());
+	}
+
+	[Fact]
+	public void UnreadableResponsesAreSkippedAndBootGoesOn()
+	{
+		Serve("adStatus.txt", "not json");
+		Serve("checkUpdate.txt", "not json");
+		Serve("checkNews.txt", "{\"response_code\":\"200\",\"news\":[{\"id\":\"news_t\"}]}");
+		Player.Open("Boot");
+		Player.Run("wait 1");
+		Assert.True(WentOn());
+		Assert.DoesNotContain(Player.Log, l => l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void VersionsAreComparedWhateverTheDecimalSeparator()
+	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		ServeUpdate("200", "0.95");	// older than the app
+		Player.Open("Boot");
+		Assert.DoesNotContain("新しい版があります", Player.Screen());
+		Assert.True(WentOn());
+	}
+
+	[Fact]
+	public void PauseSchedulesTheHeartNotificationWhateverTheCultureTheRecoveryTimeWasSavedIn()
+	{
+		ServeUpdate("200", CardConsts.GetAppVersion());
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Player.Open("Boot");
+		CardGlobal.heartNum = 3;
+		CardGlobal.UseHeart(1);
+
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Player.Open("Boot");	// the next start, on a device set to German
+		Player.Pause(true);
+		Assert.Contains(Player.Log, l => l.StartsWith("LocalNotification: schedule at"));
 	}
 
 	[Fact]

@@ -23,6 +23,17 @@ public class HelperTests
 	}
 
 	[Fact]
+	public void CardGuidListRoundTrip()
+	{
+		Player.Reset();
+		CardManager.Init();
+		List<Card> cards = new List<Card> { CardFactory.CreateCard(Card.ID.BlackCat, CardLangage.Japanese), CardFactory.CreateCard(Card.ID.ManaSeed, CardLangage.Japanese) };
+
+		Assert.Equal(cards, CardManager.GetCardList(CardManager.GetStrCardGuidList(cards)));
+		Assert.Empty(CardManager.GetCardList(CardManager.GetStrCardGuidList(new List<Card>())));
+	}
+
+	[Fact]
 	public void XmlRoundTrip()
 	{
 		string xml = XmlConverter.Serialize(new Saved { name = "ウィッチ", cards = new List<int> { 3, 1, 4 } });

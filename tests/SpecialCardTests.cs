@@ -205,6 +205,22 @@ public class SpecialCardTests
 	}
 
 	[Fact]
+	public void AForcedEndOfTheTargetSelectorChoosesTheFirstSelectableCardAndEndsIt()
+	{
+		OwnMainPhase();
+		Card minotaur = Add(Card.ID.Minotaur, Cpu, Cpu.field.AddCard);
+		Card chosen = null;
+		TargetSelector.StartSelector(TargetSelector.Player.None, TargetSelector.PlayerField.Opponent);
+		TargetSelector.onSelect = (selected, card) => chosen = card;
+
+		TargetSelector.ForceEndSelector();
+		Assert.Same(minotaur, chosen);
+		Assert.False(TargetSelector.isFocus);
+		Assert.True(Own.hand.isControl);
+		Assert.Equal(GlobalRPC.SubMode.Null, GlobalRPC.subModeOwn);
+	}
+
+	[Fact]
 	public void BlueFireDemonSacrificesTheChosenFamiliarAndHurtsItsControllerWhenNoneIsLeft()
 	{
 		OwnMainPhase();

@@ -170,6 +170,11 @@ public class ApplicationHelper : MonoBehaviour
 
     public static void LoadLevelWithEffect(string name, string goBackLevel)
     {
+        if(ScreenEffectManager.IsEffect())
+        {
+            return;
+        }
+
         LoadLevelWithEffect(name);
         AddGoBackLevelName(goBackLevel);
     }

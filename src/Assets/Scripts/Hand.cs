@@ -303,7 +303,7 @@ public class Hand
         
         if(mouseOverNo != SLOT_NO_NULL){
             float cardX = x + (SLOT_WIDTH + margin) *  mouseOverNo;
-            float cardY = y;
+            float cardY = y + MOUSE_OVER_OFFSET_Y;
             
             Card card = cardList[mouseOverNo];
             card.pos = Vector2.Lerp(card.pos,new Vector2(cardX,cardY),Time.deltaTime*10.0f);

@@ -102,21 +102,27 @@ public class BootScreen : BaseScreen
 		//広告の表示状態確認後　表示状態の記録
 		if (this.wwwRequest_AdStatus != null) {
 			if (this.wwwRequest_AdStatus.state == WWWRequest.STATE.RESPONSE) {
-				System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_AdStatus.GetText());
-				int response_code = int.Parse((string)json["response_code"]);
-				if (response_code == 200) {
-					DebugUtils.Log("RESPONSE CODE OK");
+				try {
+					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_AdStatus.GetText());
+					int response_code = int.Parse((string)json["response_code"]);
+					if (response_code == 200) {
+						DebugUtils.Log("RESPONSE CODE OK");
 
-					//パラメータ取得
-					CardGlobal.admobBannerRate = int.Parse((string)json["admobBannerRate"]);
-					CardGlobal.appcBannerRate = int.Parse((string)json["appcBannerRate"]);
+						//パラメータ取得
+						CardGlobal.admobBannerRate = int.Parse((string)json["admobBannerRate"]);
+						CardGlobal.appcBannerRate = int.Parse((string)json["appcBannerRate"]);
 
-					//通信終了
-					WWWRequest.Destroy(wwwRequest_AdStatus);
-					wwwRequest_AdStatus = null;
+						//通信終了
+						WWWRequest.Destroy(wwwRequest_AdStatus);
+						wwwRequest_AdStatus = null;
 
-				} else {
-					//通信終了
+					} else {
+						//通信終了
+						WWWRequest.Destroy(wwwRequest_AdStatus);
+						wwwRequest_AdStatus = null;
+					}
+				} catch (System.Exception) {
+					//読めない応答は通信終了
 					WWWRequest.Destroy(wwwRequest_AdStatus);
 					wwwRequest_AdStatus = null;
 				}
@@ -131,50 +137,59 @@ public class BootScreen : BaseScreen
 			if (this.wwwRequest_CheckUpdate.state == WWWRequest.STATE.RESPONSE) {
 				DebugUtils.Log("RESPONSE");
 
-				System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckUpdate.GetText());
-				int response_code = int.Parse((string)json["response_code"]);
-				if (response_code == 200) {
-					DebugUtils.Log("RESPONSE CODE OK");
+				try {
+					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckUpdate.GetText());
+					int response_code = int.Parse((string)json["response_code"]);
+					if (response_code == 200) {
+						DebugUtils.Log("RESPONSE CODE OK");
 
-					float serverAppVersion = float.Parse((string)json["app_version"]);
-					float clientAppVersion = float.Parse(CardConsts.GetAppVersion());
+						float serverAppVersion = float.Parse((string)json["app_version"], System.Globalization.CultureInfo.InvariantCulture);
+						float clientAppVersion = float.Parse(CardConsts.GetAppVersion(), System.Globalization.CultureInfo.InvariantCulture);
 
-					DebugUtils.Log("serverAppVersion : " + serverAppVersion);
-					DebugUtils.Log("clientAppVersion : " + clientAppVersion);
-					if (serverAppVersion > clientAppVersion) {
+						DebugUtils.Log("serverAppVersion : " + serverAppVersion);
+						DebugUtils.Log("clientAppVersion : " + clientAppVersion);
+						if (serverAppVersion > clientAppVersion) {
 
-						//アップデートあり
-						//通信終了
-						WWWRequest.Destroy(wwwRequest_CheckUpdate);
-						wwwRequest_CheckUpdate = null;
+							//アップデートあり
+							//通信終了
+							WWWRequest.Destroy(wwwRequest_CheckUpdate);
+							wwwRequest_CheckUpdate = null;
 
-						WindowManager.AddWindow(YesNoWindow.CreateWindow((string)json["message"], int.Parse((string)json["message_font_size"]), (string)json["yes"], (string)json["no"],
-							(YesNoWindow.Result result) => {
-								if (result == YesNoWindow.Result.Yes) { 
-									ApplicationHelper.OpenURL((string)json["url"]);
-									GoNextScene();
+							WindowManager.AddWindow(YesNoWindow.CreateWindow((string)json["message"], int.Parse((string)json["message_font_size"]), (string)json["yes"], (string)json["no"],
+								(YesNoWindow.Result result) => {
+									if (result == YesNoWindow.Result.Yes) { 
+										ApplicationHelper.OpenURL((string)json["url"]);
+										GoNextScene();
 
-								} else { 
-								//遷移
-									GoNextScene();
-								}
-							}), true, 0.2f);
+									} else { 
+									//遷移
+										GoNextScene();
+									}
+								}), true, 0.2f);
+
+						} else {
+							//通信終了
+							WWWRequest.Destroy(wwwRequest_CheckUpdate);
+							wwwRequest_CheckUpdate = null;
+							StartCheckNews();
+						}
 
 					} else {
+
 						//通信終了
 						WWWRequest.Destroy(wwwRequest_CheckUpdate);
 						wwwRequest_CheckUpdate = null;
-						StartCheckNews();
+						WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
+							StartCheckNews();
+						}), true, 0.2f);
 					}
-
-				} else {
-
-					//通信終了
-					WWWRequest.Destroy(wwwRequest_CheckUpdate);
-					wwwRequest_CheckUpdate = null;
-					WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
-						StartCheckNews();
-					}), true, 0.2f);
+				} catch (System.Exception) {
+					//読めない応答はエラーと同じくスルー
+					if (wwwRequest_CheckUpdate != null) {
+						WWWRequest.Destroy(wwwRequest_CheckUpdate);
+						wwwRequest_CheckUpdate = null;
+					}
+					StartCheckNews();
 				}
 			} else if (this.wwwRequest_CheckUpdate.state == WWWRequest.STATE.ERROR || this.wwwRequest_CheckUpdate.state == WWWRequest.STATE.ERROR_TIMEOUT) {
 
@@ -189,71 +204,79 @@ public class BootScreen : BaseScreen
 		if (this.wwwRequest_CheckNews != null) {
 			if (this.wwwRequest_CheckNews.state == WWWRequest.STATE.RESPONSE) {
 
-				System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckNews.GetText());
-				int response_code = int.Parse((string)json["response_code"]);
-				if (response_code == 200) {
-					System.DateTime now = System.DateTime.Now;
+				try {
+					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckNews.GetText());
+					int response_code = int.Parse((string)json["response_code"]);
+					if (response_code == 200) {
+						System.DateTime now = System.DateTime.Now;
 
-					System.Collections.ArrayList newsList = (System.Collections.ArrayList)json["news"];
-					foreach (System.Collections.Hashtable newsOne in newsList) {
-						System.DateTime start = System.DateTime.Parse((string)newsOne["open_time"]);
-						System.DateTime end = System.DateTime.Parse((string)newsOne["close_time"]);
-						System.Collections.ArrayList messageList = (System.Collections.ArrayList)newsOne["messages"];
+						System.Collections.ArrayList newsList = (System.Collections.ArrayList)json["news"];
+						foreach (System.Collections.Hashtable newsOne in newsList) {
+							System.DateTime start = System.DateTime.Parse((string)newsOne["open_time"]);
+							System.DateTime end = System.DateTime.Parse((string)newsOne["close_time"]);
+							System.Collections.ArrayList messageList = (System.Collections.ArrayList)newsOne["messages"];
 
-						if (start <= now && now <= end && messageList.Count > 0) {
+							if (start <= now && now <= end && messageList.Count > 0) {
 
-							if ((!PlayerPrefs.HasKey((string)newsOne["id"]) || PlayerPrefs.GetInt((string)newsOne["id"]) == 0)) {
-								//一回も閲覧していないので会話
+								if ((!PlayerPrefs.HasKey((string)newsOne["id"]) || PlayerPrefs.GetInt((string)newsOne["id"]) == 0)) {
+									//一回も閲覧していないので会話
 
-								int msgNo = 0;
-								foreach (System.Collections.Hashtable msgOne in messageList) {
-									if (messageList.Count - 1 == msgNo) {
-										TalkSystem.AddPhrase(
-											CharaID_Parser.Parse((string)msgOne["CharaID"]),
-											FaceID_Parser.Parse((string)msgOne["FaceID"]),
-											TalkSystem.FacePlace_Parser.Parse((string)msgOne["FacePlace"]),
-											(string)msgOne["text"],
-											int.Parse((string)msgOne["fontSize"]),
-											float.Parse((string)msgOne["textSpeed"]), SE.ID.Click, SE.ID.Talk,
-											null,
-											() => {
-												//最後のメッセージを読んだらフラグ立て
-												PlayerPrefs.SetInt((string)newsOne["id"], 1);
-											}
-										);
-									} else {
-										TalkSystem.AddPhrase(
-											CharaID_Parser.Parse((string)msgOne["CharaID"]),
-											FaceID_Parser.Parse((string)msgOne["FaceID"]),
-											TalkSystem.FacePlace_Parser.Parse((string)msgOne["FacePlace"]),
-											(string)msgOne["text"],
-											int.Parse((string)msgOne["fontSize"]),
-											float.Parse((string)msgOne["textSpeed"]), SE.ID.Click, SE.ID.Talk);
+									int msgNo = 0;
+									foreach (System.Collections.Hashtable msgOne in messageList) {
+										if (messageList.Count - 1 == msgNo) {
+											TalkSystem.AddPhrase(
+												CharaID_Parser.Parse((string)msgOne["CharaID"]),
+												FaceID_Parser.Parse((string)msgOne["FaceID"]),
+												TalkSystem.FacePlace_Parser.Parse((string)msgOne["FacePlace"]),
+												(string)msgOne["text"],
+												int.Parse((string)msgOne["fontSize"]),
+												float.Parse((string)msgOne["textSpeed"], System.Globalization.CultureInfo.InvariantCulture), SE.ID.Click, SE.ID.Talk,
+												null,
+												() => {
+													//最後のメッセージを読んだらフラグ立て
+													PlayerPrefs.SetInt((string)newsOne["id"], 1);
+												}
+											);
+										} else {
+											TalkSystem.AddPhrase(
+												CharaID_Parser.Parse((string)msgOne["CharaID"]),
+												FaceID_Parser.Parse((string)msgOne["FaceID"]),
+												TalkSystem.FacePlace_Parser.Parse((string)msgOne["FacePlace"]),
+												(string)msgOne["text"],
+												int.Parse((string)msgOne["fontSize"]),
+												float.Parse((string)msgOne["textSpeed"], System.Globalization.CultureInfo.InvariantCulture), SE.ID.Click, SE.ID.Talk);
+										}
+										msgNo++;
 									}
-									msgNo++;
+									break;
 								}
-								break;
 							}
 						}
-					}
 
-					//通信終了
-					WWWRequest.Destroy(wwwRequest_CheckNews);
-					wwwRequest_CheckNews = null;
-					if (TalkSystem.GetPhraseCount() <= 0) {
-						GoNextScene();
-					} else {
-						TalkSystem.onFinishTalk = () => {
+						//通信終了
+						WWWRequest.Destroy(wwwRequest_CheckNews);
+						wwwRequest_CheckNews = null;
+						if (TalkSystem.GetPhraseCount() <= 0) {
 							GoNextScene();
-						};
+						} else {
+							TalkSystem.onFinishTalk = () => {
+								GoNextScene();
+							};
+						}
+					} else {
+						//通信終了
+						WWWRequest.Destroy(wwwRequest_CheckNews);
+						wwwRequest_CheckNews = null;
+						WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
+							GoNextScene();
+						}), true, 0.2f);
 					}
-				} else {
-					//通信終了
+				} catch (System.Exception) {
+					//読めないお知らせはエラーと同じく飛ばす
+					TalkSystem.ClearPhrase();
 					WWWRequest.Destroy(wwwRequest_CheckNews);
 					wwwRequest_CheckNews = null;
-					WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
-						GoNextScene();
-					}), true, 0.2f);
+					GoNextScene();
 				}
 			} else if (this.wwwRequest_CheckNews.state == WWWRequest.STATE.ERROR || this.wwwRequest_CheckNews.state == WWWRequest.STATE.ERROR_TIMEOUT) {
 				//通信終了

@@ -312,7 +312,7 @@ public class BGM : MonoBehaviour
 
 	private static void _SetVolume ()
 	{
-		if (playId != ID.Null && IsPlaying ())
+		if (playId != ID.Null)
 		{
 			own.GetComponent<AudioSource> ().volume = baseVolume * (float)ajustVolume [(int)playId];
 		}

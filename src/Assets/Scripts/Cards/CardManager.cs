@@ -156,7 +156,7 @@ public class CardManager
 	public static List<Card> GetCardList(string strCardGuidList)
 	{
 		List<Card> setCardList = new List<Card>();
-		string[] strCardGuidArray = strCardGuidList.Split('/');
+		string[] strCardGuidArray = strCardGuidList.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 		foreach(string cardGuid in strCardGuidArray) {
 			setCardList.Add(GetCard(cardGuid));
 		}

@@ -528,9 +528,9 @@ public class NetworkPlayerData
         {
             this.DamageReaction( damage );
         }
-        else
+        else if(this.life > prevLife)
         {
-            this.DamageReaction( -damage );
+            this.DamageReaction( damage );
         }
 
         // リモートデータを更新

@@ -174,6 +174,7 @@ public class AdManager : MonoBehaviour
                     onFinishAdVideo(AdVideoResult.Failed);
                 }
             }
+            onFinishAdVideo = null;
         }
         else if (ev.Contains("LOADEDREWARDED")) 
         {            
@@ -187,6 +188,12 @@ public class AdManager : MonoBehaviour
         {            
             // An ad was closed, preload a new one.
             AppLovin.LoadRewardedInterstitial();
+            // 報酬の承認前に閉じられた
+            if(onFinishAdVideo != null)
+            {
+                onFinishAdVideo(AdVideoResult.Skipped);
+                onFinishAdVideo = null;
+            }
         } 
     }
 
