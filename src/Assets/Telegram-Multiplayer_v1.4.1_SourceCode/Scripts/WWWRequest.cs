@@ -115,6 +115,7 @@ public class WWWRequest : MonoBehaviour
             yield return null;
         }
 
+        retryNum = RetryMax;
         while (true) {
             _state = STATE.REQUEST;
 
@@ -127,7 +128,7 @@ public class WWWRequest : MonoBehaviour
             _url = url;
             
             while (true) {
-                timer += Time.deltaTime;
+                timer += 0.2f;
                 if (timer >= 30f) {
                     isTimeOut = true;	
                     _www.Dispose();
@@ -152,6 +153,7 @@ public class WWWRequest : MonoBehaviour
                 DebugUtils.Log(_www.url+":"+_www.error);
                 if (retryNum > 0) {
                     --retryNum;
+                    _www.Dispose();
                     yield return new WaitForSeconds(RetrySleepTime);
                     continue;
                 }
