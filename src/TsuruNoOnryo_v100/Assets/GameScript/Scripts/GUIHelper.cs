@@ -632,7 +632,7 @@ public class GUIHelper {
 	/// <returns>None</returns>
 	public static void DrawTextureScale(Rect position, Texture2D image, Vector2 scale, Vector2 pivot)	
 	{
-		DrawTextureScale(position, image, scale, pivot, true, true, 1.0f);
+		DrawTextureScale(position, image, scale, pivot, false, true, 1.0f);
 	}
 	public static void DrawTextureScale(Rect position, Texture2D image, Vector2 scale, Vector2 pivot, bool isDisable)	
 	{
@@ -821,7 +821,7 @@ public class GUIHelper {
 
 		Rect  extPos = GetAbsPositionGUI(rect);
 
-		GUI.Label(new Rect(extPos.x, extPos.y, rect.width, rect.height), text, guiStyle);
+		GUI.Label(new Rect(extPos.x, extPos.y, extPos.width, extPos.height), text, guiStyle);
 		
 		GUI.color = save;
 	}
@@ -1506,7 +1506,7 @@ public class GUIHelper {
 			}
 
 			// ボタンエフェクト中でなく、ホバー可能ならば上書きする
-			if(!BtnEffectManager.IsEffect(absPos, imageOff, imageOn) && !isDisable && isHoverPileup && isHover && imageHover != null)
+			if(!BtnEffectManager.IsEffect(GetAbsPositionBtnEffect(position), imageOff, imageOn) && !isDisable && isHoverPileup && isHover && imageHover != null)
 			{
 				DrawTexture(position, imageHover, rolloverAlpha);
 			}
@@ -1748,7 +1748,7 @@ public class GUIHelper {
 			}
 
 			// ボタンエフェクト中でなく、ホバー可能ならば上書きする
-			if(!BtnEffectManager.IsEffect(absPos, imageOff, imageOn) && !isDisable)
+			if(!BtnEffectManager.IsEffect(GetAbsPositionBtnEffect(position), imageOff, imageOn) && !isDisable)
 			{
 				if(isHoverPileup)
 				{
@@ -1940,7 +1940,7 @@ public class GUIHelper {
 			style.active.background = buttonWhite;
 		}
 		
-		GUI.Button(absPos, text, style);
+		GUI.Button(GetAbsPositionGUI(position), text, style);
 		
 		Object.Destroy(buttonWhite);
 		Object.Destroy(buttonNormal);
@@ -2138,7 +2138,7 @@ public class GUIHelper {
 			DrawTexture(position, texBack);
 		}
 
-		if(isHover)
+		if(isHover && !isDisable)
 		{
 			// 最後に入力したフィールドはこのフォントサイズと色を採用
 			GUIStyle style = new GUIStyle();
@@ -2250,7 +2250,7 @@ public class GUIHelper {
 	}
 	public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue)
 	{
-		return GUI.VerticalScrollbar(GetAbsPosition(position), value, size, topValue, bottomValue);
+		return GUI.VerticalScrollbar(GetAbsPositionGUI(position), value, size, topValue, bottomValue);
 	}
 
 	/// <summary>
@@ -2265,7 +2265,7 @@ public class GUIHelper {
 	/// <returns>スクロール数値</returns>
 	public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
 	{
-		position = GetAbsPosition(position);
+		position = GetAbsPositionGUI(position);
 
 		slider.fixedWidth = position.width;
 		slider.fixedHeight = position.height;
