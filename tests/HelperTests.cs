@@ -51,6 +51,27 @@ public class HelperTests
 		Assert.Equal("", StringHelper.ConvertStringListToString(new ArrayList()));
 	}
 
+	[Fact]
+	public void ZenkakuAndHankakuByShiftJisWidth()
+	{
+		Assert.True(StringHelper.IsZenkaku("ウィッチ"));
+		Assert.True(StringHelper.IsHankaku("ｳｨｯﾁ"));
+	}
+
+	[Fact]
+	public void WholeTextureCopiedToItsLastRowAndColumn()
+	{
+		Texture2D src = new Texture2D(2, 2), dst = new Texture2D(2, 2);
+		src.SetPixels(new[] { Color.red, Color.green, Color.black, Color.white });	// bottom row first
+		int[] pixels = new int[4];
+
+		TextureHelper.DrawTextureToTexture(src, dst, new Rect(0, 0, 2, 2), 0, 0);
+		TextureHelper.DrawTextureToPixels(src, ref pixels, 2, 2, new Rect(0, 0, 2, 2), 0, 0);
+
+		Assert.Equal(src.GetPixels(), dst.GetPixels());
+		Assert.Equal(Array.ConvertAll(new[] { Color.black, Color.white, Color.red, Color.green }, ColorHelper.Color2Int), pixels);	// top row first
+	}
+
 	[Theory]
 	[InlineData(1)]	// shorter than the source: grows
 	[InlineData(3)]	// as long

@@ -86,14 +86,14 @@ public class TextureHelper : MonoBehaviour
         if (rectSrcLeft < 0) {
             rectSrcLeft = 0;
         }
-        if (rectSrcRight > (texSrc.width-1)) {
-            rectSrcRight = texSrc.width-1;
+        if (rectSrcRight > texSrc.width) {
+            rectSrcRight = texSrc.width;
         }
         if (rectSrcTop < 0) {
             rectSrcTop = 0;
         }
-        if (rectSrcBottom > (texSrc.height-1)) {
-            rectSrcBottom = texSrc.height-1;
+        if (rectSrcBottom > texSrc.height) {
+            rectSrcBottom = texSrc.height;
         }
         
         float dstLT = dstLeft;
@@ -101,16 +101,18 @@ public class TextureHelper : MonoBehaviour
         float dstLL = dstTop;
         float dsrLB = dstTop + rectSrc.height;;
         if (dstLT < 0) {
+            rectSrcLeft -= dstLT;
             dstLT = 0;
         }
-        if (dstRT > (texDst.width - 1)) {
-            dstRT = (texDst.width - 1);
+        if (dstRT > texDst.width) {
+            dstRT = texDst.width;
         }
         if (dstLL < 0) {
+            rectSrcTop -= dstLL;
             dstLL = 0;
         }
-        if (dsrLB > (texDst.height - 1)) {
-            dsrLB = (texDst.height - 1);
+        if (dsrLB > texDst.height) {
+            dsrLB = texDst.height;
         }
         
         float srcWidth = rectSrcRight - rectSrcLeft;
@@ -155,14 +157,14 @@ public class TextureHelper : MonoBehaviour
         if (rectSrcLeft < 0) {
             rectSrcLeft = 0;
         }
-        if (rectSrcRight > (texSrc.width-1)) {
-            rectSrcRight = texSrc.width-1;
+        if (rectSrcRight > texSrc.width) {
+            rectSrcRight = texSrc.width;
         }
         if (rectSrcTop < 0) {
             rectSrcTop = 0;
         }
-        if (rectSrcBottom > (texSrc.height-1)) {
-            rectSrcBottom = texSrc.height-1;
+        if (rectSrcBottom > texSrc.height) {
+            rectSrcBottom = texSrc.height;
         }
         
         float dstLT = dstLeft;
@@ -170,16 +172,18 @@ public class TextureHelper : MonoBehaviour
         float dstLL = dstTop;
         float dsrLB = dstTop + rectSrc.height;;
         if (dstLT < 0) {
+            rectSrcLeft -= dstLT;
             dstLT = 0;
         }
-        if (dstRT > (pixelsW - 1)) {
-            dstRT = (pixelsW - 1);
+        if (dstRT > pixelsW) {
+            dstRT = pixelsW;
         }
         if (dstLL < 0) {
+            rectSrcTop -= dstLL;
             dstLL = 0;
         }
-        if (dsrLB > (pixelsH - 1)) {
-            dsrLB = (pixelsH - 1);
+        if (dsrLB > pixelsH) {
+            dsrLB = pixelsH;
         }
         
         float srcWidth = rectSrcRight - rectSrcLeft;

@@ -431,7 +431,7 @@ public class ScrollList : ScrollView
 			ScrollListItem listItem;
 			listItem = (ScrollListItem)listItems[selectItemNo];
 			listItem.pos = new Vector2( selectItemPosX, selectItemPosY );
-			getItemPosY = listItem.GetHeight() * selectItemNo;
+			getItemPosY = (int)GetItemPosition( selectItemNo ).y - GetViewDrawY();
 			listItem.Draw( listItem.pos.x, listItem.pos.y, getItemPosX + GetViewDrawX(), getItemPosY + GetViewDrawY(), true, false );
 		}
 
@@ -485,7 +485,7 @@ public class ScrollList : ScrollView
 			ScrollListItem listItem;
 			listItem = (ScrollListItem)listItems[selectItemNo];
 			listItem.pos = new Vector2( selectItemPosX, selectItemPosY );
-			getItemPosY = listItem.GetHeight() * selectItemNo;
+			getItemPosY = (int)GetItemPosition( selectItemNo ).y - GetViewDrawY();
 			listItem.Draw( listItem.pos.x, listItem.pos.y, getItemPosX + GetViewDrawX(), getItemPosY + GetViewDrawY(), true, false );
 		}
 

@@ -8,7 +8,7 @@ using System.Text;
  */
 public class StringHelper
 {
-	private static System.Text.Encoding sjisEnc = System.Text.Encoding.Default;
+	private static System.Text.Encoding sjisEnc = System.Text.CodePagesEncodingProvider.Instance.GetEncoding( "shift_jis" );
 
     /**
 	 * @param	str	文字列
