@@ -147,7 +147,7 @@ public class AdManager : MonoBehaviour
         {
             char[] delimitedValues = new char[] { '|' };
             string[] currencyAndAmount = ev.Split(delimitedValues);
-            double amount = double.Parse(currencyAndAmount[1]);
+            double amount = double.Parse(currencyAndAmount[1], System.Globalization.CultureInfo.InvariantCulture);
             string type = currencyAndAmount[2];
 
             if(type == "heart")
