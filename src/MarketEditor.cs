@@ -298,7 +298,7 @@ public class MarketEditor : Window
 		                    CardConsts.ColorButtonBack2, CardConsts.ColorButtonText, fontSize))
 		{
 			SE.Play(SE.ID.MenuDisable);
-			Close(0.2f);
+			Close(Consts.CommonWindowOpenCloseTime);
 		}
 
 		// 次のページ

@@ -236,7 +236,7 @@ public class RoomHostOptionWindow : Window
 						MarketEditor.Instance.Open();
 
 						result = Result.Close;
-						Close(0.2f);
+						Close(Consts.CommonWindowOpenCloseTime);
 					}
 				}
 
@@ -292,7 +292,7 @@ public class RoomHostOptionWindow : Window
 				{
 					SE.Play(SE.ID.MenuDisable);
 					result = Result.Close;
-					Close(0.2f);
+					Close(Consts.CommonWindowOpenCloseTime);
 				}
 			}
 		}

@@ -2097,7 +2097,7 @@ public class GameScreen : BaseScreen
 								{
 									GlobalRPC.ChangeTurn();
 								}
-							}), true, 0.2f);
+							}), true, Consts.CommonWindowOpenCloseTime);
 						}
 						else
 						{
@@ -2156,7 +2156,7 @@ public class GameScreen : BaseScreen
 								{
 									GlobalRPC.SetModeOwn(GlobalRPC.Mode.StartAttackPhase);
 								}
-							}), true, 0.2f);
+							}), true, Consts.CommonWindowOpenCloseTime);
 						}
 						else
 						{
@@ -2228,7 +2228,7 @@ public class GameScreen : BaseScreen
 									GlobalRPC.GiveupRPC();
 								}
 							}
-						}), true, 0.2f);
+						}), true, Consts.CommonWindowOpenCloseTime);
 					}
 				}
 			}

@@ -105,7 +105,7 @@ public class ApplicationHelper : MonoBehaviour
         }
         catch(System.Exception e)
         {
-            WindowManager.AddWindow(MessageWindow.CreateWindow(e.ToString(), 20, Consts.DefaultCloseButtonText, delegate(){OnCloseLoadLevelError();}), true, Consts.CommonWindowOpenCloseTime);
+            WindowManager.AddWindow(MessageWindow.CreateWindow(e.ToString(), Consts.DefaultMessageFontSize, Consts.DefaultCloseButtonText, delegate(){OnCloseLoadLevelError();}), true, Consts.CommonWindowOpenCloseTime);
         }
 
         // HACK:

@@ -74,8 +74,6 @@ public class DamageEffectManager
 
     public static void AddDamage(int damage, float targetX, float targetY, float delay)
     {
-        Rect rect = GUIHelper.GetScreenAreaRect();
-
         Damage _damage = new Damage();
 
         _damage.damage = damage;

@@ -81,7 +81,7 @@ public class EmotionManager
 
             float width = 250;
             float x = lastPosX;
-            while(Mathf.Abs(x - lastPosX) < 96)
+            while(Mathf.Abs(x - lastPosX) < Width)
             {
                 x = Random.Range(rect.center.x - width/2, rect.center.x + width/2);
             }
@@ -97,8 +97,8 @@ public class EmotionManager
                 posTarget = new Vector2(x, 48 + Random.Range(30, 50));
             }
 
-            size = new Vector2(4, 4);
-            sizeTarget = new Vector2(96, 96);
+            size = new Vector2(WidthMin, HeightMin);
+            sizeTarget = new Vector2(Width, Height);
         }
 
         public void Update()

@@ -85,9 +85,9 @@ public class FireEffectManager
 
         float ax = targetX - posSrcX;
         float ay = targetY - posSrcY;
-        int flag = (posSrcX > targetX ? 1 : -1);
+        int side = (posSrcX > targetX ? 1 : -1);
 
-        Vector3 vec = Vector3.Cross(new Vector3(ax, ay, 0), new Vector3(0, 0, flag)).normalized;
+        Vector3 vec = Vector3.Cross(new Vector3(ax, ay, 0), new Vector3(0, 0, side)).normalized;
 
         // 横の出っ張り具合
         float valW = 100;
@@ -112,8 +112,6 @@ public class FireEffectManager
 
     public static void AddFireTargetByTarget(float targetX1, float targetY1, float targetX2, float targetY2, float delay)
     {
-        Rect rect = GUIHelper.GetScreenAreaRect();
-
         Fire fire = new Fire();
 
         float posSrcX = targetX1;
@@ -123,9 +121,9 @@ public class FireEffectManager
 
         float ax = posDstX - posSrcX;
         float ay = posDstY - posSrcY;
-        int flag = (posSrcX > posDstX ? 1 : -1);
+        int side = (posSrcX > posDstX ? 1 : -1);
 
-        Vector3 vec = Vector3.Cross(new Vector3(ax, ay, 0), new Vector3(0, 0, flag)).normalized;
+        Vector3 vec = Vector3.Cross(new Vector3(ax, ay, 0), new Vector3(0, 0, side)).normalized;
 
         // 横の出っ張り具合
         float valW = 100;

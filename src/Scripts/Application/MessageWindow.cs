@@ -28,8 +28,6 @@ public class MessageWindow : Window
 	public MessageWindow (Rect rectOpen, Rect rectClose, Texture2D texWin, string message, int messageFontSize, string closeButtonText, OnCloseFinishHandler onCloseFinish)
 		: base (rectOpen, rectClose, texWin)
 	{
-		Rect screen = GUIHelper.GetScreenAreaRect ();
-
 		message = message.Substring (0, Mathf.Min (message.Length, MaxTextLength));
 		
 		// 画面全体を暗くする
@@ -112,7 +110,7 @@ public class MessageWindow : Window
 				
 				result = Result.OK;
 				
-				Close (0.2f);
+				Close (Consts.CommonWindowOpenCloseTime);
 			}
 
 

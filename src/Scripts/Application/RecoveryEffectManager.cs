@@ -86,8 +86,6 @@ public class RecoveryEffectManager
 	
 	public static void AddEffect (int point, float targetX, float targetY, float delay)
 	{
-		Rect screen = GUIHelper.GetScreenAreaRect (); 
-
 		Effect effect = new Effect ();
 		effect.point = point;
 		effect.posOrigin = new Vector2 (targetX, targetY);

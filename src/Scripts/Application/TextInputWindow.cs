@@ -29,8 +29,6 @@ public class TextInputWindow : Window
 	public TextInputWindow (Rect rectOpen, Rect rectClose, Texture2D texWin, string message, int messageFontSize, string initText, int maxTextLength, OnCloseFinishHandler onCloseFinish)
 		: base (rectOpen, rectClose, texWin)
 	{
-		Rect screen = GUIHelper.GetScreenAreaRect ();
-		
 		// 画面全体を暗くする
 		EnableDarkScreen (Consts.CommonDarkScreenColor);
 		
@@ -141,7 +139,7 @@ public class TextInputWindow : Window
 				
 				result = Result.Decide;
 				
-				Close (0.2f);
+				Close (Consts.CommonWindowOpenCloseTime);
 			}
 			
 			// Closeボタン
@@ -159,7 +157,7 @@ public class TextInputWindow : Window
 				
 				result = Result.Close;
 				
-				Close (0.2f);
+				Close (Consts.CommonWindowOpenCloseTime);
 			}
 		}
 	}

@@ -29,8 +29,6 @@ public class YesNoWindow : Window
 	public YesNoWindow (Rect rectOpen, Rect rectClose, Texture2D texWin, string message, int messageFontSize, string yesButtonText, string noButtonText, OnCloseFinishHandler onCloseFinish)
 		: base (rectOpen, rectClose, texWin)
 	{
-		Rect screen = GUIHelper.GetScreenAreaRect ();
-
 		message = message.Substring (0, Mathf.Min (message.Length, MaxTextLength));
 		
 		// 画面全体を暗くする
@@ -114,7 +112,7 @@ public class YesNoWindow : Window
 				
 				result = Result.Yes;
 				
-				Close (0.2f);
+				Close (Consts.CommonWindowOpenCloseTime);
 			}
 			
 			// Noボタン
@@ -130,7 +128,7 @@ public class YesNoWindow : Window
 				
 				result = Result.No;
 				
-				Close (0.2f);
+				Close (Consts.CommonWindowOpenCloseTime);
 			}
 			
 			

@@ -34,10 +34,10 @@ public class AlbumScreen : BaseScreen
 
 		Rect screenRect = GUIHelper.GetScreenAreaRect();
 
-		float p1 = pageNow * screenRect.width;
-		float p2 = 10 * Time.deltaTime;
-		p2 = p2 > 0.9f ? 0.9f : p2;
-		pageScroll = FloatHelper.Lerp(pageScroll, p1, p2, screenRect.width / 100);
+		float scrollTarget = pageNow * screenRect.width;
+		float scrollRate = 10 * Time.deltaTime;
+		scrollRate = scrollRate > 0.9f ? 0.9f : scrollRate;
+		pageScroll = FloatHelper.Lerp(pageScroll, scrollTarget, scrollRate, screenRect.width / 100);
 
 		CardViewer.GetInstance().Update();
 	}
@@ -63,7 +63,7 @@ public class AlbumScreen : BaseScreen
 		if (0 < pageNow) {
 			//左は、下よせで良いかなー　その方がページ送り感増える(感
 			//ま、画面下から一枚分で
-			float px = screenRect.center.x - 220 * 2 - offsetByCardX * 1 - offsetX - buttonWidth;
+			float px = screenRect.center.x - CARD_W * 2 - offsetByCardX * 1 - offsetX - buttonWidth;
 			float py = screenRect.yMax - buttonHeight - offsetY;
 			if (GUIHelper.Button(new Rect(px, py, buttonWidth, buttonHeight),
 				"<<", CardConsts.ColorButtonBack, CardConsts.ColorButtonText, 26)) {
@@ -76,7 +76,7 @@ public class AlbumScreen : BaseScreen
 		//最後だったらdisable
 		if (pageNow < PAGE_MAX - 1) {
 			//右
-			float px = screenRect.center.x + 220 * 2 + offsetByCardX * 1 + offsetX;
+			float px = screenRect.center.x + CARD_W * 2 + offsetByCardX * 1 + offsetX;
 			float py = screenRect.yMax - buttonHeight - offsetY;
 			if (GUIHelper.Button(new Rect(px, py, buttonWidth, buttonHeight),
 				">>", CardConsts.ColorButtonBack, CardConsts.ColorButtonText, 26)) {
@@ -131,9 +131,9 @@ public class AlbumScreen : BaseScreen
 		CardImageManager.DestroyMiddleImage();
 		System.Collections.Generic.List<Card.ID> idList = new System.Collections.Generic.List<Card.ID>();
 
-		int define = 1;//ページ数
-		int startPageNo = pageNo - define;
-		int endPageNo = pageNo + define;
+		int pageRange = 1;//ページ数
+		int startPageNo = pageNo - pageRange;
+		int endPageNo = pageNo + pageRange;
 
 		if (startPageNo < 0) {
 			startPageNo = 0;

@@ -44,17 +44,17 @@ public class BootScreen : BaseScreen
 		//フレームレート
 		Application.targetFrameRate = CardGlobal.frameRate;
 
-		bool makeSpecainlLangage = false;
+		bool isLangageLoaded = false;
 		//ゲーム言語をセーブから読み込む
 		for (CardLangage langage = CardLangage.Japanese; langage <= CardLangage.English; langage++) {
 			if (langage.ToString() == CardGlobal.langageSave) {
 				CardGlobal.langage = langage;
-				makeSpecainlLangage = true;
+				isLangageLoaded = true;
 			}
 		}
 
 		//ゲーム言語をシステムから読み込む
-		if (makeSpecainlLangage == false) {
+		if (isLangageLoaded == false) {
 			if (Application.systemLanguage == SystemLanguage.Japanese) {
 				CardGlobal.langage = CardLangage.Japanese;
 			} else {
@@ -105,7 +105,7 @@ public class BootScreen : BaseScreen
 				try {
 					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_AdStatus.GetText());
 					int response_code = int.Parse((string)json["response_code"]);
-					if (response_code == 200) {
+					if (response_code == ResponseCode.OK) {
 						DebugUtils.Log("RESPONSE CODE OK");
 
 						//パラメータ取得
@@ -140,7 +140,7 @@ public class BootScreen : BaseScreen
 				try {
 					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckUpdate.GetText());
 					int response_code = int.Parse((string)json["response_code"]);
-					if (response_code == 200) {
+					if (response_code == ResponseCode.OK) {
 						DebugUtils.Log("RESPONSE CODE OK");
 
 						float serverAppVersion = float.Parse((string)json["app_version"], System.Globalization.CultureInfo.InvariantCulture);
@@ -165,7 +165,7 @@ public class BootScreen : BaseScreen
 									//遷移
 										GoNextScene();
 									}
-								}), true, 0.2f);
+								}), true, Consts.CommonWindowOpenCloseTime);
 
 						} else {
 							//通信終了
@@ -181,7 +181,7 @@ public class BootScreen : BaseScreen
 						wwwRequest_CheckUpdate = null;
 						WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
 							StartCheckNews();
-						}), true, 0.2f);
+						}), true, Consts.CommonWindowOpenCloseTime);
 					}
 				} catch (System.Exception) {
 					//読めない応答はエラーと同じくスルー
@@ -207,7 +207,7 @@ public class BootScreen : BaseScreen
 				try {
 					System.Collections.Hashtable json = (System.Collections.Hashtable)JSON.JsonDecode(wwwRequest_CheckNews.GetText());
 					int response_code = int.Parse((string)json["response_code"]);
-					if (response_code == 200) {
+					if (response_code == ResponseCode.OK) {
 						System.DateTime now = System.DateTime.Now;
 
 						System.Collections.ArrayList newsList = (System.Collections.ArrayList)json["news"];
@@ -269,7 +269,7 @@ public class BootScreen : BaseScreen
 						wwwRequest_CheckNews = null;
 						WindowManager.AddWindow(MessageWindow.CreateWindow("RESPONSE CODE ERROR", 32, "close", () => {
 							GoNextScene();
-						}), true, 0.2f);
+						}), true, Consts.CommonWindowOpenCloseTime);
 					}
 				} catch (System.Exception) {
 					//読めないお知らせはエラーと同じく飛ばす

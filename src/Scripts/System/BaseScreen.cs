@@ -8,7 +8,7 @@ public class BaseScreen : MonoBehaviour
 {
 	public delegate void OnScreenEffectFinishHandler();
 	public OnScreenEffectFinishHandler onScreenEffectFinish;
-	public static readonly Color DarkScreenColor = ColorHelper.RGBA2Color(0, 0, 0, 164);
+	public static readonly Color DarkScreenColor = Consts.CommonDarkScreenColor;
 	bool isDarkScreen = false;
 	Texture2D texDarkScreen = null;
 
@@ -133,7 +133,7 @@ public class BaseScreen : MonoBehaviour
 
 							ApplicationHelper.ExitApplication();
 						}
-					}), true, 0.2f);
+					}), true, Consts.CommonWindowOpenCloseTime);
 				return;
 			}
 		}

@@ -121,7 +121,7 @@ public class MarketSetSelectWindow : Window
 						SE.Play( SE.ID.MenuOK );
 						result = Result.Select;
 						resultSelect = no;
-						Close( 0.2f );
+						Close( Consts.CommonWindowOpenCloseTime );
 					}
 				}
 			}
@@ -137,7 +137,7 @@ public class MarketSetSelectWindow : Window
 			{
 				SE.Play( SE.ID.MenuDisable );
 				result = Result.Close;
-				Close( 0.2f );
+				Close( Consts.CommonWindowOpenCloseTime );
 			}
 		}
 	}
