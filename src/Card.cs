@@ -641,7 +641,7 @@ public class Card
 	 */
 	public bool DrawGameCard(bool isDrawStHp)
 	{
-		bool isLongDown = CardImageManager.DrawGameCard(imageType, id, pos.x, pos.y, rotationY, rotationZ, isSelector, selectorColor, selectorBlinkLineWidth, alpha);
+		bool isPush = CardImageManager.DrawGameCard(imageType, id, pos.x, pos.y, rotationY, rotationZ, isSelector, selectorColor, selectorBlinkLineWidth, alpha);
 
 		if( IsCreature() && isDrawStHp ) {
 			string str = string.Empty + totalSt + "/" + totalHp;
@@ -656,9 +656,9 @@ public class Card
 
 			// 持っているスキルをそのまま画面に書く（ゴリ）
 			foreach(Card.Skill skill in GetSkillAll()) {
-				string aaa = Card.GetSkillText(skill);
-				if( aaa != string.Empty ) {
-					str += "\n" + aaa;
+				string skillText = Card.GetSkillText(skill);
+				if( skillText != string.Empty ) {
+					str += "\n" + skillText;
 				}
 			}
 
@@ -681,24 +681,24 @@ public class Card
 			CardDrawHistory.AddCard(this);
 		}
 		
-		return isLongDown;
+		return isPush;
 	}
 
 	public bool DrawHandCard()
 	{
-		bool isLongDown = DrawGameCard(false);
+		bool isPush = DrawGameCard(false);
 		
-		return isLongDown;
+		return isPush;
 	}
 
 	public bool DrawSupplyCard()
 	{
-		bool isLongDown = CardImageManager.DrawEditorCard(imageType, id, pos.x, pos.y, isSelector, selectorColor, selectorBlinkLineWidth);
+		bool isPush = CardImageManager.DrawEditorCard(imageType, id, pos.x, pos.y, isSelector, selectorColor, selectorBlinkLineWidth);
 		
 		if( IsFace() ) {
 		}
 		
-		return isLongDown;
+		return isPush;
 	}
 	
 	public bool IsCollisionToPoint(float x, float y)
@@ -1093,7 +1093,7 @@ public class Card
 	public void OnFinishSelectAttackerStep()
 	{
 		if( IsExistSkill(Card.SkillID.Treant) ) {
-			Card.ID id = Card.ID.Start;
+			Card.ID id = Card.ID.ManaSeed;
 			if( !SupplySelector.IsCardZero(id) ) {
 				if( controller == CardGlobal.playerDataOwn ) {
 					GlobalRPC.SlideCardRPC(id, SlideTextureManager.TYPE.BOTTOM_TO_TOP, true);

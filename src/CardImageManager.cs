@@ -71,7 +71,7 @@ public class CardImageManager
 	//中画像を破棄する
 	public static void DestroyMiddleImage()
 	{
-		for (Card.ID id = Card.ID.Start; (int)id < 72; id++)
+		for (Card.ID id = Card.ID.Start; id < Card.ID.Max; id++)
 		{
 			if (imageMiddleDict.ContainsKey(id))
 			{
@@ -93,7 +93,7 @@ public class CardImageManager
 	//全ての小画像をコルーチンでロードする
 	private static IEnumerator InitSmallImageCoroutine()
 	{
-		for (Card.ID id = Card.ID.Start; (int)id < 72; id++)
+		for (Card.ID id = Card.ID.Start; id < Card.ID.Max; id++)
 		{
 			if (!imageSmallDict.ContainsKey(id))
 			{
@@ -108,7 +108,7 @@ public class CardImageManager
 	//小画像を破棄する
 	public static void DestroySmallImage()
 	{
-		for (Card.ID id = Card.ID.Start; (int)id < 72; id++)
+		for (Card.ID id = Card.ID.Start; id < Card.ID.Max; id++)
 		{
 			if (imageSmallDict.ContainsKey(id))
 			{

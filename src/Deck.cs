@@ -182,22 +182,22 @@ public class Deck {
 		if(GameTutorialSystem.isTutorialNow){
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
 		}else{
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
-			AddCard(CardFactory.CreateCard(Card.ID.Start, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
+			AddCard(CardFactory.CreateCard(Card.ID.ManaSeed, CardGlobal.langage, owner));
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));
 			AddCard(CardFactory.CreateCard(Card.ID.BlackCat, CardGlobal.langage, owner));

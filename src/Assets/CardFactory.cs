@@ -49,27 +49,27 @@ public class CardFactory
 		Card	card	= null;
 
 		switch (id) {
-		case Card.ID.Start:
+		case Card.ID.ManaSeed:
 			card	= new Card (id, CardStrings.GetString (CardStrings.ID.魔力の種, langage), 
-				Card.Type.Start, 0, 0, 1, 0, 0);
+				Card.Type.ManaSource, 0, 0, 1, 0, 0);
 			card.imageFileName	= "card_illust\\ManaSeed.png";
 			card.flavorText		= CardStrings.GetString (CardStrings.ID.魔力の種のフレーバー, langage);
 			break;
 		case Card.ID.ManaFruit:
 			card	= new Card (id, CardStrings.GetString (CardStrings.ID.魔力の実, langage), 
-				Card.Type.Start, 3, 0, 2, 0, 0);
+				Card.Type.ManaSource, 3, 0, 2, 0, 0);
 			card.imageFileName	= "card_illust\\ManaFruit.png";
 			card.flavorText		= CardStrings.GetString (CardStrings.ID.魔力の実のフレーバー, langage);
 			break;
 		case Card.ID.ManaAlcohol:
 			card	= new Card (id, CardStrings.GetString (CardStrings.ID.魔力の酒, langage), 
-				Card.Type.Start, 6, 0, 3, 0, 0);
+				Card.Type.ManaSource, 6, 0, 3, 0, 0);
 			card.imageFileName	= "card_illust\\ManaAlcohol.png";
 			card.flavorText		= CardStrings.GetString (CardStrings.ID.魔力の酒のフレーバー, langage);
 			break;
 		case Card.ID.ManaCristal:
 			card	= new Card (id, CardStrings.GetString (CardStrings.ID.魔力の結晶, langage), 
-				Card.Type.Start, 8, 0, 5, 0, 0);
+				Card.Type.ManaSource, 8, 0, 5, 0, 0);
 			card.imageFileName = "card_illust\\ManaCristal.png";
 			card.flavorText		= CardStrings.GetString (CardStrings.ID.魔力の結晶のフレーバー, langage);
 			break;

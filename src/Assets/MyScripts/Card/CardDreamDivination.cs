@@ -67,10 +67,10 @@ public class CardDreamDivination
 
 			//山札の上から見る
 			lookCardList = new List<Card>();
-			int num = owner.deck.GetCardNum();
-			for (int i = 0; i < useCard.param && i < num; i++)
+			int deckCardNum = owner.deck.GetCardNum();
+			for (int i = 0; i < useCard.param && i < deckCardNum; i++)
 			{
-				lookCardList.Add(owner.deck.GetCard(num - 1 - i));
+				lookCardList.Add(owner.deck.GetCard(deckCardNum - 1 - i));
 			}
 
 			if (lookCardList.Count == 0)

@@ -56,13 +56,13 @@ public class CardImprovementPlan
 
 			//山札が無ければ捨て山から補充
 			owner.RefreshDeck();
-			int num = owner.deck.GetCardNum();
-			if (num == 0)
+			int deckCardNum = owner.deck.GetCardNum();
+			if (deckCardNum == 0)
 			{
 				End();
 				return;
 			}
-			topCard = owner.deck.GetCard(num - 1);
+			topCard = owner.deck.GetCard(deckCardNum - 1);
 		}
 	}
 

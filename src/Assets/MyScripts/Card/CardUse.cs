@@ -89,7 +89,7 @@ public class CardUse
                 break;
             default:
                 {
-                    if (card.id == default(Card.ID))
+                    if (card.id == Card.ID.ManaSeed)
                     {
                         return false;
                     }
@@ -195,7 +195,7 @@ public class CardUse
             }
             else
             {
-                if (card.id == default(Card.ID) ||
+                if (card.id == Card.ID.ManaSeed ||
                     card.id == Card.ID.ManaFruit ||
                     card.id == Card.ID.ManaAlcohol)
                 {

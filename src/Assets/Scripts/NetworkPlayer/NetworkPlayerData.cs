@@ -82,8 +82,8 @@ public class NetworkPlayerData
     // デッキが無くなっていたらゴミをリフレッシュ
     public void RefreshDeck()
     {
-        int num = this.deck.GetCardNum();
-        if( num == 0 ){
+        int deckCardNum = this.deck.GetCardNum();
+        if( deckCardNum == 0 ){
             // カードが無くなったので、ゴミからリフレッシュ
 
             // ゴミをデッキに移す
@@ -149,11 +149,11 @@ public class NetworkPlayerData
         this.RefreshDeck();
 
         // デッキからカードを移動
-        int num = this.deck.GetCardNum();
-        if( 0 < num )
+        int deckCardNum = this.deck.GetCardNum();
+        if( 0 < deckCardNum )
         {
-            Card card = this.deck.GetCard(num-1);
-            this.deck.RemoveCard(num-1);
+            Card card = this.deck.GetCard(deckCardNum-1);
+            this.deck.RemoveCard(deckCardNum-1);
             this.hand.AddCard(card);
 
             // 相手に送信
