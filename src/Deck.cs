@@ -146,7 +146,7 @@ public class Deck {
 
 			// 閉じているとき
 			if(!isOpen){
-				card.rotationY = MathHelper.DegreeToRadian(SLOT_HEIGHT);
+				card.rotationY = MathHelper.DegreeToRadian(180);
 			}
 
 			card.DrawGameCard(false);

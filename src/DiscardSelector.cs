@@ -79,7 +79,7 @@ public class DiscardSelector {
 	public static void Draw(){
 		Rect screenRect = GUIHelper.GetScreenAreaRect();
 		float w = 240, h = 40;
-		float x = InitRestOwnTime, y = screenRect.height - 180 - 10;
+		float x = 20, y = screenRect.height - 180 - 10;
 		Rect r = new Rect(x,y,w,h);
 		GUIHelper.FillRect(r, ColorHelper.RGBA2Color(228, 200, 129, 255));
 		GUIHelper.DrawRect(r, Color.black,2.0f);

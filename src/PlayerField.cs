@@ -738,8 +738,8 @@ public class PlayerField
 			{
 				cardTable[defender] = new List<Card>();
 			}
-			List<Card> cardList = (List<Card>)cardTable[defender];
-			cardList.Add(blocker);
+			List<Card> blockerList = (List<Card>)cardTable[defender];
+			blockerList.Add(blocker);
 		}
 		foreach(DictionaryEntry entry in cardTable)
 		{

@@ -123,9 +123,9 @@ public class RoomHostOptionWindow : Window
 					}
 				}
 
-				float value1X = buttonMinusX + (100) + (50);
-				float value1Y = buttonMinusY + buttonHeight / 2;
-				GUIHelper.LabelOutline(new Vector2(value1X, value1Y), "" + CardGlobal.roomLife, valueLifeFontSize, 
+				float valueLifeX = buttonMinusX + (100) + (50);
+				float valueLifeY = buttonMinusY + buttonHeight / 2;
+				GUIHelper.LabelOutline(new Vector2(valueLifeX, valueLifeY), "" + CardGlobal.roomLife, valueLifeFontSize, 
 				                       CardConsts.ColorWindowText, Color.black, GUIHelper.TextAlign.Center, false, false);
 
 				if(GUIHelper.Button(new Rect(buttonPlusX, buttonPlusY, buttonWidth, buttonHeight), "＋", CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
@@ -172,8 +172,8 @@ public class RoomHostOptionWindow : Window
 				float buttonWidth = (100);
 				float buttonHeight = 60;
 
-				Rect lifeButtonMinus = new Rect(buttonMinusX, buttonMinusY, buttonWidth, buttonHeight);
-				if(GUIHelper.Button(lifeButtonMinus, "ー", CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
+				Rect cardNumberButtonMinus = new Rect(buttonMinusX, buttonMinusY, buttonWidth, buttonHeight);
+				if(GUIHelper.Button(cardNumberButtonMinus, "ー", CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
 				{
 					if(CardGlobal.roomMarketCardNumByOne > 1)
 					{
@@ -187,13 +187,13 @@ public class RoomHostOptionWindow : Window
 					}
 				}
 
-				float value1X = buttonMinusX + (100) + (50);
-				float value1Y = buttonMinusY + buttonHeight / 2;
-				GUIHelper.LabelOutline(new Vector2(value1X, value1Y), "" + CardGlobal.roomMarketCardNumByOne, valueCardNumberFontSize, 
+				float valueCardNumberX = buttonMinusX + (100) + (50);
+				float valueCardNumberY = buttonMinusY + buttonHeight / 2;
+				GUIHelper.LabelOutline(new Vector2(valueCardNumberX, valueCardNumberY), "" + CardGlobal.roomMarketCardNumByOne, valueCardNumberFontSize, 
 				                       CardConsts.ColorWindowText, Color.black, GUIHelper.TextAlign.Center, false, false);
 
-				Rect lifeButtonPlus = new Rect(buttonPlusX, buttonPlusY, buttonWidth, buttonHeight);
-				if(GUIHelper.Button(lifeButtonPlus, "＋", CardConsts.ColorButtonBack, CardConsts.ColorButtonText))
+				Rect cardNumberButtonPlus = new Rect(buttonPlusX, buttonPlusY, buttonWidth, buttonHeight);
+				if(GUIHelper.Button(cardNumberButtonPlus, "＋", CardConsts.ColorButtonBack, CardConsts.ColorButtonText))
 				{
 					if(CardGlobal.roomMarketCardNumByOne < 10)
 					{
@@ -207,8 +207,8 @@ public class RoomHostOptionWindow : Window
 					}
 				}
 
-				Rect lifeButtonReset = new Rect(buttonResetX, buttonResetY, buttonWidth, buttonHeight);
-				if(GUIHelper.Button(lifeButtonReset, "Reset", CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
+				Rect cardNumberButtonReset = new Rect(buttonResetX, buttonResetY, buttonWidth, buttonHeight);
+				if(GUIHelper.Button(cardNumberButtonReset, "Reset", CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
 				{
 					SE.Play(SE.ID.Click);
 					CardGlobal.roomMarketCardNumByOne = 4;

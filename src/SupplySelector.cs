@@ -133,8 +133,7 @@ public class SupplySelector {
 				var card = cardList[idx];
 
 				card.pos = new Vector2(cx, cy);
-				var buf = card.DrawSupplyCard();
-				if (buf) {
+				if (card.DrawSupplyCard()) {
 					if (cardIdList[card.id] > 0) {
 						SE.Play(SE.ID.Click);
 						BaseScreen.GetActiveScreen().StartCoroutine(openCardViewer(card));
@@ -144,15 +143,14 @@ public class SupplySelector {
 					}
 				}
 
-				var buf_text = string.Empty;
-				GUIHelper.LabelOutline(card.pos + new Vector2(90, 126), buf_text + cardIdList[card.id] + CardStrings.GetString(CardStrings.ID.枚, CardGlobal.langage), 50, Color.white, Color.black, GUIHelper.TextAlign.Center, false, false);
+				GUIHelper.LabelOutline(card.pos + new Vector2(90, 126), string.Empty + cardIdList[card.id] + CardStrings.GetString(CardStrings.ID.枚, CardGlobal.langage), 50, Color.white, Color.black, GUIHelper.TextAlign.Center, false, false);
 
 				++idx;
-				cx += 180.0f + CARD_TO_CARD_MARGIN_X;
+				cx += CardImageManager.SUPPLY_SIZE_WIDTH + CARD_TO_CARD_MARGIN_X;
 
 			}
 
-			ty += 252.0f + CARD_TO_CARD_MARGIN_Y;
+			ty += CardImageManager.SUPPLY_SIZE_HEIGHT + CARD_TO_CARD_MARGIN_Y;
 		}
 
 		var sby = 0.0f;
@@ -161,7 +159,7 @@ public class SupplySelector {
 
 		// 画面サイズ以上はスクロールバーを表示
 		if (scrh < sbh) {
-			sbarValue = GUIHelper.VerticalScrollbar(new Rect(currentX + 180.0f*6 + CARD_TO_CARD_MARGIN_X*6 + 10, currentY, 100, scrh), sbarValue, scrh, sby, sbh);
+			sbarValue = GUIHelper.VerticalScrollbar(new Rect(currentX + CardImageManager.SUPPLY_SIZE_WIDTH*COLUMN_NUM + CARD_TO_CARD_MARGIN_X*COLUMN_NUM + 10, currentY, 100, scrh), sbarValue, scrh, sby, sbh);
 		}
 
 		if (cardViewer.isOpen) {
@@ -194,11 +192,11 @@ public class SupplySelector {
 		if (cardIdList.Count <= 0)
 			return string.Empty;
 		var text = string.Empty;
-		var buf = string.Empty;
+		var separator = string.Empty;
 		foreach (var key in cardIdList.Keys) {
-			text += buf + (int)key;
-			buf = ",";
-			text += buf + cardIdList[key];
+			text += separator + (int)key;
+			separator = ",";
+			text += separator + cardIdList[key];
 		}
 
 		return text;
@@ -251,12 +249,12 @@ public class SupplySelector {
 	}
 
 	public static void AddCardNum(Card.ID id, int num) {
-		var buf = cardIdList[id];
-		buf += num;
-		if (buf < 0) {
-			buf = 0;
+		var count = cardIdList[id];
+		count += num;
+		if (count < 0) {
+			count = 0;
 		}
-		cardIdList[id] = buf;
+		cardIdList[id] = count;
 	}
 
 	private static void OnButtonGetSupply(Card card) {

@@ -148,12 +148,10 @@ public class Garbage
 		float x = pos.x;
         float y = pos.y;
         
-        float x2 = x;
-        float y2 = y;
         bool isTouch = false;
         for(int i=0;i<cardList.Count;i++){
             Card card = cardList[i];
-            card.pos        = Vector2.Lerp(card.pos,new Vector2(x2,y2),Time.deltaTime*10.0f);
+            card.pos        = Vector2.Lerp(card.pos,new Vector2(x,y),Time.deltaTime*10.0f);
             card.rotationY  = FloatHelper.Lerp(card.rotationY,MathHelper.DegreeToRadian(0),Time.deltaTime*10);
             if(card.DrawGameCard(false) == true){
                 isTouch = true;
@@ -171,8 +169,8 @@ public class Garbage
             string text = "" + cardList.Count;
             int fontSize = 40;
             Vector2 size = GUIHelper.GetLabelSize(text,fontSize);
-            float rectTextX = x + (128 - size.x) / 2;
-            float rectTextY = y + (180 - size.y) / 2;
+            float rectTextX = x + (CardImageManager.GAME_SIZE_WIDTH - size.x) / 2;
+            float rectTextY = y + (CardImageManager.GAME_SIZE_HEIGHT - size.y) / 2;
             GUIHelper.LabelOutline(new Vector2(rectTextX,rectTextY),text,fontSize,Color.white,Color.black);
         
         }

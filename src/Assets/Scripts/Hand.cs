@@ -280,7 +280,7 @@ public class Hand
             if(isOwn == true){
                 card.rotationY  = FloatHelper.Lerp(card.rotationY,MathHelper.DegreeToRadian(0),Time.deltaTime*10);
             }else{
-                card.rotationY  = FloatHelper.Lerp(card.rotationY,MathHelper.DegreeToRadian(SLOT_HEIGHT),Time.deltaTime*10);
+                card.rotationY  = FloatHelper.Lerp(card.rotationY,MathHelper.DegreeToRadian(180),Time.deltaTime*10);
             }
             card.Update();
         }
@@ -290,15 +290,14 @@ public class Hand
 
         float margin = GetMargin();
 
-        float x2 =  x;
-        float y2 =  y;
+        float slotX =  x;
 	    for(int i=0;i<cardList.Count;i++){
             Card card = cardList[i];
             if(i != mouseOverNo){
-                card.pos = Vector2.Lerp(card.pos,new Vector2(x2,y2),Time.deltaTime*10.0f);
+                card.pos = Vector2.Lerp(card.pos,new Vector2(slotX,y),Time.deltaTime*10.0f);
 			}
             
-            x2 += SLOT_WIDTH + margin;
+            slotX += SLOT_WIDTH + margin;
 		}
         
         if(mouseOverNo != SLOT_NO_NULL){

@@ -93,11 +93,11 @@ public class HandSelector
             GUIHelper.Label(new Vector2(tX,tY),text,30,Color.black,GUIHelper.TextAlign.Center);
 
             if(isCanCancel == true){
-                float width2    = width;
-                float height2   = 50;
-                float x2        = x;
-                float y2        = y + height + 10;
-                if(GUIHelper.Button(new Rect(x2,y2,width2,height2),CardStrings.GetString(CardStrings.ID.選択終了,CardGlobal.langage),CardConsts.ColorButtonBack,CardConsts.ColorButtonText) == true){
+                float buttonWidth    = width;
+                float buttonHeight   = 50;
+                float buttonX        = x;
+                float buttonY        = y + height + 10;
+                if(GUIHelper.Button(new Rect(buttonX,buttonY,buttonWidth,buttonHeight),CardStrings.GetString(CardStrings.ID.選択終了,CardGlobal.langage),CardConsts.ColorButtonBack,CardConsts.ColorButtonText) == true){
                     EndSelector();
                 }
             }

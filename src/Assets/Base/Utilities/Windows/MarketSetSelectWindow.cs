@@ -105,9 +105,9 @@ public class MarketSetSelectWindow : Window
 			// まず８つの収録セットボタン
 			float buttonW = 300f;
 			float buttonH = 80f;
-			float buttonBB = 10f;
+			float buttonMargin = 10f;
 
-			float bx = rectNow.x + ( rectNow.width / 2.0f ) - buttonW - ( buttonBB / 2.0f );
+			float bx = rectNow.x + ( rectNow.width / 2.0f ) - buttonW - ( buttonMargin / 2.0f );
 			float by = rectNow.y + 80;
 
 			for( int x = 0; x < 2; x++ )
@@ -116,7 +116,7 @@ public class MarketSetSelectWindow : Window
 				{
 					int no = y * 2 + x;
 					string name = CardGlobal.GetMarketSetName( no );
-					if ( GUIHelper.Button( new Rect( bx + ( x * ( buttonW + buttonBB ) ), by + ( y * ( buttonH + buttonBB ) ), buttonW, buttonH ), name, ( x + y ) % 2 == 0 ? CardConsts.ColorButtonBack : CardConsts.ColorButtonBack2, CardConsts.ColorButtonText ) )
+					if ( GUIHelper.Button( new Rect( bx + ( x * ( buttonW + buttonMargin ) ), by + ( y * ( buttonH + buttonMargin ) ), buttonW, buttonH ), name, ( x + y ) % 2 == 0 ? CardConsts.ColorButtonBack : CardConsts.ColorButtonBack2, CardConsts.ColorButtonText ) )
 					{
 						SE.Play( SE.ID.MenuOK );
 						result = Result.Select;
