@@ -91,7 +91,7 @@ public class ScrollList : ScrollView
 
 	public void AddListItem( ScrollListItem item )
 	{
-		listItems.Add( ( System.Object )item );
+		listItems.Add( item );
 		item.pos = GetItemPosition( listItems.Count - 1 );
 	}
 
@@ -124,7 +124,7 @@ public class ScrollList : ScrollView
 		ScrollListItem item;
 		item = (ScrollListItem)listItems[index1];
 		listItems[index1] = listItems[index2];
-		listItems[index2] = (System.Object)item;
+		listItems[index2] = item;
 
 		if ( onSwapListItem != null ) {
 			onSwapListItem( index1, index2 );
@@ -203,9 +203,7 @@ public class ScrollList : ScrollView
 			posY = getItemPosY + GetViewDrawY();
 			getItemPosY += itemHeight;
 		}
-		Vector2 itemPosition;
-		itemPosition = new Vector2( posX, posY );
-		return itemPosition;
+		return new Vector2( posX, posY );
 	}
 
 	public Rect GetRectItem( Rect areaRect, int index )
@@ -235,9 +233,7 @@ public class ScrollList : ScrollView
 		ScrollListItem listItem;
 		listItem = GetListItem( index );
 
-		Rect absRect = GUIHelper.GetAbsPosition( new Rect( itemPosition.x, itemPosition.y, listItem.GetWidth(), listItem.GetHeight() ) );
-
-		return absRect;
+		return GUIHelper.GetAbsPosition( new Rect( itemPosition.x, itemPosition.y, listItem.GetWidth(), listItem.GetHeight() ) );
 	}
 
 	// Public Method

@@ -22,9 +22,9 @@ public class TextureCache
             return;
         }
         var textureTable = GetTextureTable(group_id);
-        var temp = (Texture2D)textureTable[url];
-        if (image != null && image != temp) {
-            Texture2D.Destroy(temp);
+        var cachedImage = (Texture2D)textureTable[url];
+        if (image != null && image != cachedImage) {
+            Texture2D.Destroy(cachedImage);
         }
         textureTable[url] = image;
     }
@@ -52,9 +52,9 @@ public class TextureCache
             return;
         }
         var textureTable = GetTextureTable(group_id);
-        var temp = (Texture2D)textureTable[url];
-        if (temp != null) {
-            Texture2D.Destroy(temp);
+        var cachedImage = (Texture2D)textureTable[url];
+        if (cachedImage != null) {
+            Texture2D.Destroy(cachedImage);
         }
         textureTable.Remove(url);
     }

@@ -96,29 +96,29 @@ public class TextureHelper : MonoBehaviour
             rectSrcBottom = texSrc.height;
         }
         
-        float dstLT = dstLeft;
-        float dstRT = dstLeft + rectSrc.width;;
-        float dstLL = dstTop;
-        float dsrLB = dstTop + rectSrc.height;;
-        if (dstLT < 0) {
-            rectSrcLeft -= dstLT;
-            dstLT = 0;
+        float rectDstLeft = dstLeft;
+        float rectDstRight = dstLeft + rectSrc.width;
+        float rectDstTop = dstTop;
+        float rectDstBottom = dstTop + rectSrc.height;
+        if (rectDstLeft < 0) {
+            rectSrcLeft -= rectDstLeft;
+            rectDstLeft = 0;
         }
-        if (dstRT > texDst.width) {
-            dstRT = texDst.width;
+        if (rectDstRight > texDst.width) {
+            rectDstRight = texDst.width;
         }
-        if (dstLL < 0) {
-            rectSrcTop -= dstLL;
-            dstLL = 0;
+        if (rectDstTop < 0) {
+            rectSrcTop -= rectDstTop;
+            rectDstTop = 0;
         }
-        if (dsrLB > texDst.height) {
-            dsrLB = texDst.height;
+        if (rectDstBottom > texDst.height) {
+            rectDstBottom = texDst.height;
         }
         
         float srcWidth = rectSrcRight - rectSrcLeft;
         float srcHeight = rectSrcBottom - rectSrcTop;
-        float dstWidth = dstRT - dstLT;
-        float dstHeight = dsrLB - dstLL;
+        float dstWidth = rectDstRight - rectDstLeft;
+        float dstHeight = rectDstBottom - rectDstTop;
         
         int width = (int)srcWidth;
         if (srcWidth > dstWidth) {
@@ -134,7 +134,7 @@ public class TextureHelper : MonoBehaviour
 		for (int y = 0; y < height; y++) {
 			for (int x = 0; x < width; x++) {
 				int indexSrc = (int)(rectSrcLeft + x) + (int)((texSrc.height-1)-(rectSrcTop + y))*texSrc.width;
-				int indexDst = (int)(dstLT + x) + (int)((texDst.height-1)-(dstLL + y))*texDst.width;
+				int indexDst = (int)(rectDstLeft + x) + (int)((texDst.height-1)-(rectDstTop + y))*texDst.width;
                 pixelsDst[indexDst] = pixelsSrc[indexSrc];
 			}
 		}
@@ -167,29 +167,29 @@ public class TextureHelper : MonoBehaviour
             rectSrcBottom = texSrc.height;
         }
         
-        float dstLT = dstLeft;
-        float dstRT = dstLeft + rectSrc.width;;
-        float dstLL = dstTop;
-        float dsrLB = dstTop + rectSrc.height;;
-        if (dstLT < 0) {
-            rectSrcLeft -= dstLT;
-            dstLT = 0;
+        float rectDstLeft = dstLeft;
+        float rectDstRight = dstLeft + rectSrc.width;
+        float rectDstTop = dstTop;
+        float rectDstBottom = dstTop + rectSrc.height;
+        if (rectDstLeft < 0) {
+            rectSrcLeft -= rectDstLeft;
+            rectDstLeft = 0;
         }
-        if (dstRT > pixelsW) {
-            dstRT = pixelsW;
+        if (rectDstRight > pixelsW) {
+            rectDstRight = pixelsW;
         }
-        if (dstLL < 0) {
-            rectSrcTop -= dstLL;
-            dstLL = 0;
+        if (rectDstTop < 0) {
+            rectSrcTop -= rectDstTop;
+            rectDstTop = 0;
         }
-        if (dsrLB > pixelsH) {
-            dsrLB = pixelsH;
+        if (rectDstBottom > pixelsH) {
+            rectDstBottom = pixelsH;
         }
         
         float srcWidth = rectSrcRight - rectSrcLeft;
         float srcHeight = rectSrcBottom - rectSrcTop;
-        float dstWidth = dstRT - dstLT;
-        float dstHeight = dsrLB - dstLL;
+        float dstWidth = rectDstRight - rectDstLeft;
+        float dstHeight = rectDstBottom - rectDstTop;
         
         int width = (int)srcWidth;
         if (srcWidth > dstWidth) {
@@ -204,7 +204,7 @@ public class TextureHelper : MonoBehaviour
 		for (int y = 0; y < height; y++) {
 			for (int x = 0; x < width; x++) {
 				int indexSrc = (int)(rectSrcLeft + x) + (int)((texSrc.height-1)-(rectSrcTop + y))*texSrc.width;
-				int indexDst = (int)(dstLT + x) + (int)(dstLL + y)*pixelsW;
+				int indexDst = (int)(rectDstLeft + x) + (int)(rectDstTop + y)*pixelsW;
                 pixelsDst[indexDst] = ColorHelper.Color2Int(pixelsSrc[indexSrc]);
 			}
 		}

@@ -117,29 +117,29 @@ public class TextureText {
 		} else {
 			string[] textArray = textValue.Split(new char[]{'\n'});
 			float allDrawHeight = 0;
-			var arrayList = new ArrayList();
+			var drawLines = new ArrayList();
 			foreach (string text in textArray) {
 				if (allDrawHeight > areaSize.y) {
 					break;
 				}
 				
-				ArrayList arraySplit = SplitTextByWidth(text, textSize, areaSize.x);
-				if (arraySplit.Count == 0) {
+				ArrayList splitLines = SplitTextByWidth(text, textSize, areaSize.x);
+				if (splitLines.Count == 0) {
 					break;
 				}
-				foreach (string t in arraySplit) {
+				foreach (string t in splitLines) {
 					Vector2 drawSize = CalcDrawSize(t,textSize);
 					allDrawHeight += drawSize.y;
 					if (allDrawHeight > areaSize.y) {
 						break;
 					}
-					arrayList.Add(t);
+					drawLines.Add(t);
 				}
 			}
 			
-			for (int i = 0; i < arrayList.Count; i++) {
-				string text = (string)arrayList[i];
-				if (i < arrayList.Count-1) {
+			for (int i = 0; i < drawLines.Count; i++) {
+				string text = (string)drawLines[i];
+				if (i < drawLines.Count-1) {
 					textValueApply += text + "\n";
 				} else {
 					textValueApply += text;
@@ -357,48 +357,46 @@ public class TextureText {
 	
 	public static Vector2 CalcDrawSize(string text, int textSize) 
 	{
-        Vector2 size = new Vector2(0f, 0f);
-
-        size = GUIHelper.GetLabelSize(text, textSize);
+        Vector2 size = GUIHelper.GetLabelSize(text, textSize);
 		size = new Vector2((int)(size.x / GUIHelper.drawSizeRatioFont), (int)(size.y / GUIHelper.drawSizeRatioFont));
 		return size;
 	}
 	
 	public static ArrayList SplitTextByWidth(string text, int textSize, float width) 
 	{
-		var arrayList = new ArrayList();
+		var lines = new ArrayList();
 		if (text == string.Empty) {
-			arrayList.Add(text);
-			return arrayList;
+			lines.Add(text);
+			return lines;
 		}
 		string[] textArray = text.Split(new char[]{'\n'});
-		foreach (string textOld in textArray) {
-			string text2 = textOld;
-			if (text2 == string.Empty) {
-				arrayList.Add(string.Empty);
+		foreach (string line in textArray) {
+			string restText = line;
+			if (restText == string.Empty) {
+				lines.Add(string.Empty);
 			}
-			string text2Old = null;
-			while (text2.Length > 0) {
-				if (text2Old == text2) {
+			string restTextOld = null;
+			while (restText.Length > 0) {
+				if (restTextOld == restText) {
 					break;
 				}
-				text2Old = text2;
-				string text3 = text2;
-				for (int i = 1; i <= text2.Length; i++) {
-                    string t = text2.Substring(0, i);
+				restTextOld = restText;
+				string fitText = restText;
+				for (int i = 1; i <= restText.Length; i++) {
+                    string t = restText.Substring(0, i);
                     if (TextureText.CalcDrawSize(t,textSize).x >= width) {
-						text3 = text2.Substring(0, i - 1);
-						text2 = text2.Substring(i - 1);
+						fitText = restText.Substring(0, i - 1);
+						restText = restText.Substring(i - 1);
 						break;
 					}
 				}
-				if (text3 == string.Empty) {
+				if (fitText == string.Empty) {
 					break;
 				}
-				arrayList.Add(text3);
+				lines.Add(fitText);
 			}
 		}
 		
-		return arrayList;
+		return lines;
 	}
 }
