@@ -1,11 +1,7 @@
 #define USE_LOG
 
 using UnityEngine;
-#if LEGACY
-using Advertisements;
-#else
 using UnityEngine.Advertisements;
-#endif
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -209,27 +205,27 @@ public class GameScreen : BaseScreen
 	/// <param name="playerAttacker">Player attacker.</param>
 	private int GetBlockerNum(NetworkPlayerData playerBlocker, NetworkPlayerData playerAttacker)
 	{
-		int num = 0;
+		int blockerNum = 0;
 
 		foreach (Card c1 in playerBlocker.field.GetCardList())
 		{
-			bool isAdvance = false;
+			bool canBlock = false;
 			foreach (Card c2 in playerAttacker.field.GetCardList())
 			{
 				if (c1.CanBlock(c2))
 				{
-					isAdvance = true;
+					canBlock = true;
 					break;
 				}
 			}
 
-			if (isAdvance)
+			if (canBlock)
 			{
-				num++;
+				blockerNum++;
 			}
 		}
 
-		return num;
+		return blockerNum;
 	}
 
 	/// <summary>
@@ -325,16 +321,16 @@ public class GameScreen : BaseScreen
 
 	int GetAGoodDreamSkillNum()
 	{
-		int num = 0;
+		int skillNum = 0;
 		foreach (Card card in aGoodDreamSkillList)
 		{
 			if (CardAGoodDreamSkill.IsCanExecute(card))
 			{
-				num++;
+				skillNum++;
 			}
 		}
 
-		return num;
+		return skillNum;
 	}
 
 	/// <summary>
@@ -355,36 +351,36 @@ public class GameScreen : BaseScreen
 		Rect screenRect = GUIHelper.GetScreenAreaRect();
 		
 		//プレイヤーデータの位置
-		CardGlobal.playerDataOwn.pos = new Vector2(screenRect.width - InitRestOpponentTimeByBlocker - 220, screenRect.height / 2 + 2.0f);
-		CardGlobal.playerDataOpponent.pos = new Vector2(screenRect.width - InitRestOpponentTimeByBlocker - 220, screenRect.height / 2 - 2.0f - 114);
+		CardGlobal.playerDataOwn.pos = new Vector2(screenRect.width - 10.0f - 220, screenRect.height / 2 + 2.0f);
+		CardGlobal.playerDataOpponent.pos = new Vector2(screenRect.width - 10.0f - 220, screenRect.height / 2 - 2.0f - 114);
 		CardGlobal.playerDataOwn.mana = 0;
 		CardGlobal.playerDataOpponent.mana = 0;
 		
 		//カードの位置
-		CardGlobal.playerDataOwn.deck.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f + 114.0f + 5.0f);
-		CardGlobal.playerDataOpponent.deck.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f - 119.0f - 180.0f);
+		CardGlobal.playerDataOwn.deck.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f + 114.0f + 5.0f);
+		CardGlobal.playerDataOpponent.deck.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f - 119.0f - 180.0f);
 		CardGlobal.playerDataOwn.hand.isControl = true;
 		CardGlobal.playerDataOwn.hand.isOwn = true;
-		CardGlobal.playerDataOwn.hand.pos = new Vector2((screenRect.width - 660.0f) / 2.0f, screenRect.height - 180.0f - InitRestOpponentTimeByBlocker);
+		CardGlobal.playerDataOwn.hand.pos = new Vector2((screenRect.width - Hand.HAND_WIDTH) / 2.0f, screenRect.height - 180.0f - 10.0f);
 		CardGlobal.playerDataOpponent.hand.isControl = false;
 		CardGlobal.playerDataOpponent.hand.isOwn = false;
-		CardGlobal.playerDataOpponent.hand.pos = new Vector2((screenRect.width - 660.0f) / 2.0f, InitRestOpponentTimeByBlocker);
-		CardGlobal.playerDataOwn.field.pos = new Vector2((screenRect.width - 793.0f) / 2.0f, screenRect.height / 2.0f + InitRestOpponentTimeByBlocker);
+		CardGlobal.playerDataOpponent.hand.pos = new Vector2((screenRect.width - Hand.HAND_WIDTH) / 2.0f, 10.0f);
+		CardGlobal.playerDataOwn.field.pos = new Vector2((screenRect.width - PlayerField.WIDTH) / 2.0f, screenRect.height / 2.0f + 10.0f);
 		CardGlobal.playerDataOwn.field.isControl = true;
 		CardGlobal.playerDataOwn.field.owner = CardGlobal.playerDataOwn;
-		CardGlobal.playerDataOpponent.field.pos = new Vector2((screenRect.width - 793f) / 2.0f, screenRect.height / 2.0f - InitRestOpponentTimeByBlocker - 180.0f);
+		CardGlobal.playerDataOpponent.field.pos = new Vector2((screenRect.width - PlayerField.WIDTH) / 2.0f, screenRect.height / 2.0f - 10.0f - 180.0f);
 		CardGlobal.playerDataOpponent.field.isControl = false;
 		CardGlobal.playerDataOpponent.field.owner = CardGlobal.playerDataOpponent;
 		CardGlobal.playerDataOwn.garbage.owner = CardGlobal.playerDataOwn;
 		CardGlobal.playerDataOwn.garbageTmp.owner = CardGlobal.playerDataOwn;
-		CardGlobal.playerDataOwn.garbage.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f + 119.0f + 180.0f + InitRestOpponentTimeByBlocker);
-		CardGlobal.playerDataOwn.garbageTmp.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f + 119.0f + 180.0f + InitRestOpponentTimeByBlocker);
+		CardGlobal.playerDataOwn.garbage.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f + 119.0f + 180.0f + 10.0f);
+		CardGlobal.playerDataOwn.garbageTmp.pos = new Vector2(screenRect.width - 128.0f - 10.0f - 128.0f - 10.0f, screenRect.height / 2.0f + 119.0f + 180.0f + 10.0f);
 		CardGlobal.playerDataOwn.garbage.name = CardStrings.GetString(CardStrings.ID.捨て山, CardGlobal.langage);
 		CardGlobal.playerDataOwn.garbageTmp.name = CardStrings.GetString(CardStrings.ID.一時捨て山, CardGlobal.langage);
 		CardGlobal.playerDataOpponent.garbage.owner = CardGlobal.playerDataOpponent;
 		CardGlobal.playerDataOpponent.garbageTmp.owner = CardGlobal.playerDataOpponent;
-		CardGlobal.playerDataOpponent.garbage.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f - 119.0f - 180.0f - InitRestOpponentTimeByBlocker - 180.0f - InitRestOpponentTimeByBlocker);
-		CardGlobal.playerDataOpponent.garbageTmp.pos = new Vector2(screenRect.width - 128.0f - InitRestOpponentTimeByBlocker - 128.0f - InitRestOpponentTimeByBlocker, screenRect.height / 2.0f - 119.0f - 180.0f - InitRestOpponentTimeByBlocker - 180.0f - InitRestOpponentTimeByBlocker);
+		CardGlobal.playerDataOpponent.garbage.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f - 119.0f - 180.0f - 10.0f - 180.0f - 10.0f);
+		CardGlobal.playerDataOpponent.garbageTmp.pos = new Vector2(screenRect.width - 128.0f - 10.0f - 128.0f - 10.0f, screenRect.height / 2.0f - 119.0f - 180.0f - 10.0f - 180.0f - 10.0f);
 		CardGlobal.playerDataOpponent.garbage.name = CardStrings.GetString(CardStrings.ID.捨て山, CardGlobal.langage);
 		CardGlobal.playerDataOpponent.garbageTmp.name = CardStrings.GetString(CardStrings.ID.一時捨て山, CardGlobal.langage);
 
@@ -1585,9 +1581,9 @@ public class GameScreen : BaseScreen
 
 		if (Network.isServer || GlobalRPC.networkMode == GlobalRPC.NetworkMode.Offline)
 		{
-			List<Card> cardList2 = CardGlobal.playerDataOwn.field.GetCardList();
+			List<Card> fieldCardList = CardGlobal.playerDataOwn.field.GetCardList();
 			
-			foreach (Card card in cardList2)
+			foreach (Card card in fieldCardList)
 			{
 				if (card.IsCreature() && (card.totalHp <= 0) && !card.isDead)
 				{
@@ -1595,9 +1591,9 @@ public class GameScreen : BaseScreen
 				}
 			}
 			
-			cardList2 = CardGlobal.playerDataOpponent.field.GetCardList();
+			fieldCardList = CardGlobal.playerDataOpponent.field.GetCardList();
 			
-			foreach (Card card in cardList2)
+			foreach (Card card in fieldCardList)
 			{
 				if (card.IsCreature() && (card.totalHp <= 0) && !card.isDead)
 				{
@@ -2017,7 +2013,7 @@ public class GameScreen : BaseScreen
 				
 				if (isSelectViewCard)
 				{
-					if (GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 0.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), 
+					if (GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 0.0f, y0 + (height + 10.0f) * 1.0f, width, height), 
 					                     CardStrings.GetString(CardStrings.ID.戻る, CardGlobal.langage), 
 					                     CardConsts.ColorButtonBack2, 
 					                     CardConsts.ColorButtonText))
@@ -2028,7 +2024,7 @@ public class GameScreen : BaseScreen
 				}
 				else if (isSelectTapCard)
 				{
-					if (GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 1.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 2.0f, width, height), 
+					if (GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 1.0f, y0 + (height + 10.0f) * 2.0f, width, height), 
 					                     CardStrings.GetString(CardStrings.ID.戻る, CardGlobal.langage), 
 					                     CardConsts.ColorButtonBack, 
 					                     CardConsts.ColorButtonText))
@@ -2039,7 +2035,7 @@ public class GameScreen : BaseScreen
 				}
 				else if (CardGlobal.playerDataOwn.hand.isManaExtractionSelector)
 				{
-					if (GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 0.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.キャンセル, CardGlobal.langage), CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
+					if (GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 0.0f, y0 + (height + 10.0f) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.キャンセル, CardGlobal.langage), CardConsts.ColorButtonBack2, CardConsts.ColorButtonText))
 					{
 						SE.Play(SE.ID.MenuDisable);
 						CardGlobal.playerDataOwn.hand.isManaExtractionSelector = false;
@@ -2055,7 +2051,7 @@ public class GameScreen : BaseScreen
 					{
 						handFontSize = 24;
 					}
-					if (GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 1.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.抽出実行, CardGlobal.langage), CardConsts.ColorButtonBack, CardConsts.ColorButtonText, handFontSize, 3.0f))
+					if (GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 1.0f, y0 + (height + 10.0f) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.抽出実行, CardGlobal.langage), CardConsts.ColorButtonBack, CardConsts.ColorButtonText, handFontSize, 3.0f))
 					{
 						CardGlobal.playerDataOwn.hand.isManaExtractionSelector = false;
 
@@ -2081,7 +2077,7 @@ public class GameScreen : BaseScreen
 					if ((GlobalRPC.modeOwn == GlobalRPC.Mode.MainPhase) && 
 						(GlobalRPC.subModeOwn == GlobalRPC.SubMode.Null) && 
 						GlobalRPC.IsOwnTurn() &&
-						GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 0.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 0.0f, width, height), 
+						GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 0.0f, y0 + (height + 10.0f) * 0.0f, width, height), 
 						                 CardStrings.GetString(CardStrings.ID.ターン終了, CardGlobal.langage), 
 						                 CardConsts.ColorButtonBack, 
 						                 CardConsts.ColorButtonText))
@@ -2109,7 +2105,7 @@ public class GameScreen : BaseScreen
 					if ((GlobalRPC.modeOwn == GlobalRPC.Mode.MainPhase) && 
 						(GlobalRPC.subModeOwn == GlobalRPC.SubMode.Null) && 
 						CardGlobal.playerDataOwn.CanGetSupplyOwn() &&
-						GUIHelper.Button (new Rect (x0 + (width + InitRestOpponentTimeByBlocker) * 1.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 0.0f, width, height), 
+						GUIHelper.Button (new Rect (x0 + (width + 10.0f) * 1.0f, y0 + (height + 10.0f) * 0.0f, width, height), 
 						                 string.Format (CardStrings.GetString (CardStrings.ID.マーケットから購入, CardGlobal.langage), CardGlobal.playerDataOwn.supplyGetLeft), 
 						                 CardConsts.ColorButtonBack2, 
 						                 CardConsts.ColorButtonText, 20, 3.0f))
@@ -2123,7 +2119,7 @@ public class GameScreen : BaseScreen
 					
 					if ((GlobalRPC.modeOwn == GlobalRPC.Mode.WaitOpponentEndTurn) && 
 						(GlobalRPC.subModeOwn == GlobalRPC.SubMode.Null) &&
-					    GUIHelper.Button (new Rect (x0 + (width + InitRestOpponentTimeByBlocker) * 1.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), 
+					    GUIHelper.Button (new Rect (x0 + (width + 10.0f) * 1.0f, y0 + (height + 10.0f) * 1.0f, width, height), 
 					                      CardStrings.GetString (CardStrings.ID.マーケットを確認, CardGlobal.langage), 
 					                      CardConsts.ColorButtonBack, 
 					                      CardConsts.ColorButtonText,
@@ -2140,7 +2136,7 @@ public class GameScreen : BaseScreen
 					if ((GlobalRPC.modeOwn == GlobalRPC.Mode.MainPhase) && 
 						(GlobalRPC.subModeOwn == GlobalRPC.SubMode.Null) &&
 						CardGlobal.playerDataOwn.CanAttackOwn() &&
-						GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 1.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), 
+						GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 1.0f, y0 + (height + 10.0f) * 1.0f, width, height), 
 						                 CardStrings.GetString(CardStrings.ID.アタック開始, CardGlobal.langage), 
 						                 CardConsts.ColorButtonBack, 
 						                 CardConsts.ColorButtonText))
@@ -2168,7 +2164,7 @@ public class GameScreen : BaseScreen
 					if ((GlobalRPC.modeOwn == GlobalRPC.Mode.MainPhase) && 
 						(GlobalRPC.subModeOwn == GlobalRPC.SubMode.Null) &&
 						CardGlobal.playerDataOwn.CanMultiManaExtraction() &&
-						GUIHelper.Button(new Rect(x0 + (width + InitRestOpponentTimeByBlocker) * 0.0f, y0 + (height + InitRestOpponentTimeByBlocker) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.まとめて魔力抽出, CardGlobal.langage), CardConsts.ColorButtonBack2, CardConsts.ColorButtonText, 20, 3.0f))
+						GUIHelper.Button(new Rect(x0 + (width + 10.0f) * 0.0f, y0 + (height + 10.0f) * 1.0f, width, height), CardStrings.GetString(CardStrings.ID.まとめて魔力抽出, CardGlobal.langage), CardConsts.ColorButtonBack2, CardConsts.ColorButtonText, 20, 3.0f))
 					{
 						SE.Play(SE.ID.MenuOK);
 
@@ -2201,7 +2197,7 @@ public class GameScreen : BaseScreen
 				giveupHeight -= 20.0f;
 				if (isOffline || GlobalRPC.IsOwnTurn())
 				{
-					if (GUIHelper.Button (new Rect (screenRect.width - (giveupWidth + giveupX0) * 1.0f, giveupY0 + (giveupHeight + InitRestOpponentTimeByBlocker) * 0.0f, giveupWidth, giveupHeight), 
+					if (GUIHelper.Button (new Rect (screenRect.width - (giveupWidth + giveupX0) * 1.0f, giveupY0 + (giveupHeight + 10.0f) * 0.0f, giveupWidth, giveupHeight), 
 					                 buttonText, 
 					                 CardConsts.ColorButtonBack, 
 					                 CardConsts.ColorButtonText, 26, 3.0f))
@@ -2263,8 +2259,7 @@ public class GameScreen : BaseScreen
 				isShowShareButton = false;
 				string text = GetResultTweetText2();
 
-				string urlLink = string.Empty;
-				urlLink = "https://share.example/app";
+				string urlLink = "https://share.example/app";
 				
 				SocialConnector.Share(text, urlLink, ApplicationHelper.GetLocalImagePath("shareImage.png"));
 			}
@@ -2285,10 +2280,10 @@ public class GameScreen : BaseScreen
 			float width = buttonWidth * 4.0f + interval * 3.0f;
 			float height = buttonHeight * 2.0f + interval;
 			float x = screenRect.width - width;
-			float y = screenRect.height - height - InitRestOpponentTimeByBlocker;
+			float y = screenRect.height - height - 10.0f;
 			GUIHelper.Box(new Rect(x, y, width, height), string.Empty);
 
-			float height0 = InitRestOwnTime;
+			float height0 = 60.0f;
 			if (GUIHelper.Button(new Rect(x, y - height0, width, height0), ">>", CardConsts.ColorButtonBack, CardConsts.ColorButtonText))
 			{
 				CardGlobal.isEmotionButton = false;
@@ -2300,7 +2295,7 @@ public class GameScreen : BaseScreen
 			float width = 70.0f;
 			float height = 160.0f;
 			float x = screenRect.width - width;
-			float y = screenRect.height - height - InitRestOpponentTimeByBlocker;
+			float y = screenRect.height - height - 10.0f;
 			if (GUIHelper.Button(new Rect(x, y, width, height), "<<", CardConsts.ColorButtonBack, CardConsts.ColorButtonText))
 			{
 				CardGlobal.isEmotionButton = true;
@@ -2449,14 +2444,7 @@ public class GameScreen : BaseScreen
 	/// <param name="y">The y coordinate.</param>
 	Card GetCard(float x, float y)
 	{
-		Card card = null;
-	
-		if (card == null) 
-		{
-			card = CardDrawHistory.GetCard(x, y);
-		}
-		
-		return card;
+		return CardDrawHistory.GetCard(x, y);
 	}
 
 	/// <summary>
