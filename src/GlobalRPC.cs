@@ -994,8 +994,8 @@ public class GlobalRPC : MonoBehaviour {
 	{
 		Rect rect = GUIHelper.GetScreenAreaRect();
 
-		float x = rect.width - pos.x - 128f;
-		float y = rect.height - pos.y - 180f;
+		float x = rect.width - pos.x - CardImageManager.GAME_SIZE_WIDTH;
+		float y = rect.height - pos.y - CardImageManager.GAME_SIZE_HEIGHT;
 		
 		return new Vector2(x, y);
 	}
@@ -1883,7 +1883,6 @@ public class GlobalRPC : MonoBehaviour {
 		{
 			isLoop = false;
 
-			List<Card> fieldCardListOwn = CardGlobal.playerDataOwn.field.GetCardList();
 			List<Card> fieldCardListOpponent = CardGlobal.playerDataOpponent.field.GetCardList();
 			foreach(Card card in fieldCardListOpponent)
 			{
@@ -2268,7 +2267,7 @@ public class GlobalRPC : MonoBehaviour {
 		
 		Texture2D t = CardImageManager.GetCardImageMiddle((Card.ID)id);
 		
-		slideTextureManager.AddSlideTexture((SlideTextureManager.TYPE)type, t, null, 0, rect.center, new Vector2(500, 700), 0, 0.2f, 1.5f, 0.1f, 0);
+		slideTextureManager.AddSlideTexture((SlideTextureManager.TYPE)type, t, null, 0, rect.center, new Vector2(CardImageManager.VIEWING_SIZE_WIDTH, CardImageManager.VIEWING_SIZE_HEIGHT), 0, 0.2f, 1.5f, 0.1f, 0);
 
 		SE.Play(SE.ID.Deal);
 	}
@@ -2523,10 +2522,10 @@ public class GlobalRPC : MonoBehaviour {
 		}
 		else if (selectedId == TargetSelector.Selected.Card)
 		{
-			Card selectedCardCard = CardManager.GetCard(selectedCardGuid);
+			Card selectedCard = CardManager.GetCard(selectedCardGuid);
 			for(int i = 0;i < damage;i++)
 			{
-				FireEffectManager.AddFireTargetByTarget(sourceCard.pos.x + 64, sourceCard.pos.y + 90, selectedCardCard.pos.x + 64, selectedCardCard.pos.y + 90, i * waitAdd);
+				FireEffectManager.AddFireTargetByTarget(sourceCard.pos.x + 64, sourceCard.pos.y + 90, selectedCard.pos.x + 64, selectedCard.pos.y + 90, i * waitAdd);
 			}
 		}
 	}
