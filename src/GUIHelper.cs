@@ -121,7 +121,7 @@ public class GUIHelper {
 		{
 			// 縮小　高さを合わせる
 			drawSizeRatio = screenH / screenAreaHeight;
-			drawOffsetX = (screenW - drawSizeRatio * (float)screenAreaWidth) / 2;
+			drawOffsetX = (screenW - drawSizeRatio * screenAreaWidth) / 2;
 			drawOffsetY = 0;
 		}
 		// 画面比率が高い場合
@@ -130,7 +130,7 @@ public class GUIHelper {
             // 縮小　横幅を合わせる
 			drawSizeRatio = screenW / screenAreaWidth;
 			drawOffsetX = 0;
-			drawOffsetY = (screenH - drawSizeRatio * (float)screenAreaHeight) / 2;
+			drawOffsetY = (screenH - drawSizeRatio * screenAreaHeight) / 2;
 		}
 		else
 		{
@@ -553,7 +553,7 @@ public class GUIHelper {
 			// 無効時は半透明にする
 			if(isDisable)
 			{
-				GUI.color = new Color(color.r, color.g, color.b, color.a * 0.5f);
+				GUI.color = new Color(color.r, color.g, color.b, color.a * DisableAlpha);
 			}
 			else
 			{
@@ -821,7 +821,7 @@ public class GUIHelper {
 
 		Rect  extPos = GetAbsPositionGUI(rect);
 
-		GUI.Label(new Rect(extPos.x, extPos.y, extPos.width, extPos.height), text, guiStyle);
+		GUI.Label(extPos, text, guiStyle);
 		
 		GUI.color = save;
 	}
@@ -1106,10 +1106,10 @@ public class GUIHelper {
 		Matrix4x4 nowMatrix = GUI.matrix;
 		// ラインの角度を求める
 		float angle = MathHelper.GetPositionDegree(_from, _to) + 90;
-		Vector2 out_matrix = new Vector2(_from.x, _from.y);
+		Vector2 pivot = new Vector2(_from.x, _from.y);
 
 		// ラインを角度に合わせて回転させる
-		RotateAroundPivot(angle, out_matrix);
+		RotateAroundPivot(angle, pivot);
 
 		// 長さを取る
 		Vector2 tovec = _to - _from;
@@ -1170,7 +1170,7 @@ public class GUIHelper {
 
 		// ボタンのためのフレームを繰り上げる
 		hoverPreFrameButtonId = hoverNowFrameButtonId;
-		hoverNowFrameButtonId = -1;
+		hoverNowFrameButtonId = BUTTON_ID_NULL;
 	}
 
 	/// <summary>
@@ -1902,20 +1902,20 @@ public class GUIHelper {
 		}
 		
 		// 通常ボタン色
-		Texture2D buttonWhite = new Texture2D(1, 1);
-		buttonWhite.SetPixel(0, 0, colorBack);
-		buttonWhite.Apply();
+		Texture2D buttonBack = new Texture2D(1, 1);
+		buttonBack.SetPixel(0, 0, colorBack);
+		buttonBack.Apply();
 		
-		Texture2D buttonNormal = new Texture2D(1, 1);
-		buttonNormal.SetPixel(0, 0, Color.Lerp(colorBack, new Color(1, 1, 1, 1), 0.5f));
-		buttonNormal.Apply();
+		Texture2D buttonPressed = new Texture2D(1, 1);
+		buttonPressed.SetPixel(0, 0, Color.Lerp(colorBack, new Color(1, 1, 1, 1), 0.5f));
+		buttonPressed.Apply();
 		
 		// スタイル設定
 		GUIStyle style = new GUIStyle("Button");
 		style.font = useFont;
 		style.fontSize = (int)(fontSize * drawSizeRatioFont);
 		style.normal.textColor = colorText;
-		style.normal.background = buttonWhite;
+		style.normal.background = buttonBack;
 		
 		// ホバーされたら色を変える
 		if(isHover)
@@ -1926,24 +1926,24 @@ public class GUIHelper {
 		{
 			style.hover.textColor = colorText;
 		}
-		style.hover.background = buttonWhite;
+		style.hover.background = buttonBack;
 		
 		style.active.textColor = colorText;
 		
 		// ボタンを押下していたら色を変える
 		if(isHover)
 		{
-			style.active.background = buttonNormal;
+			style.active.background = buttonPressed;
 		}
 		else
 		{
-			style.active.background = buttonWhite;
+			style.active.background = buttonBack;
 		}
 		
 		GUI.Button(GetAbsPositionGUI(position), text, style);
 		
-		Object.Destroy(buttonWhite);
-		Object.Destroy(buttonNormal);
+		Object.Destroy(buttonBack);
+		Object.Destroy(buttonPressed);
 
 		DrawRect(position, Color.black, lineWidth);
 		
