@@ -2618,7 +2618,7 @@ public class GlobalRPC : MonoBehaviour {
 	{
 		BaseScreen.GetActiveScreen().RevertMatchingDisconnect();
 	}
-	public static void RevertMatchingDisconnectPRC()
+	public static void RevertMatchingDisconnectRPC()
 	{
 		if (goOwn != null && goOwn.GetComponent<NetworkView>() != null && Network.peerType != NetworkPeerType.Disconnected)
 		{

@@ -2212,7 +2212,7 @@ public class GameScreen : BaseScreen
 								if ((GlobalRPC.networkMode == GlobalRPC.NetworkMode.Offline) && (CardGlobal.playerDataOwn.life == 25) && (CardGlobal.playerDataOpponent.life == 25))
 								{
 									RevertMatchingDisconnect();
-									GlobalRPC.RevertMatchingDisconnectPRC();
+									GlobalRPC.RevertMatchingDisconnectRPC();
 									if (Network.peerType != NetworkPeerType.Disconnected)
 									{
 										Network.Disconnect();
@@ -2700,7 +2700,7 @@ public class GameScreen : BaseScreen
 		{
 			if ((CardGlobal.gameMode == CardGlobal.GameMode.マッチング対戦) && (GlobalRPC.networkMode == GlobalRPC.NetworkMode.Online) && (mode == Mode.Playing))
 			{
-				GlobalRPC.RevertMatchingDisconnectPRC();
+				GlobalRPC.RevertMatchingDisconnectRPC();
 				ReserveMatchingDisconnect();
 			}
 		}

@@ -124,7 +124,7 @@ public class BaseScreen : MonoBehaviour
 					(YesNoWindow.Result result) => {
 						if (result == YesNoWindow.Result.Yes) {
 							if (Network.peerType != NetworkPeerType.Disconnected) {
-								GlobalRPC.RevertMatchingDisconnectPRC();
+								GlobalRPC.RevertMatchingDisconnectRPC();
 								Network.Disconnect();
 							}
 							GUIHelper.isControl = false;
