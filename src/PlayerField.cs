@@ -571,7 +571,7 @@ public class PlayerField
 		
 		if(isAttackerSelector == true)
 		{
-			float buttonWidth = SLOT_HEIGHT;
+			float buttonWidth = 180;
 			float buttonHeight = 80;
 			if(isControl == true)
 			{
@@ -588,7 +588,7 @@ public class PlayerField
 		}
 		else if(isBlockerSelector == true)
 		{
-			float buttonWidth = SLOT_HEIGHT;
+			float buttonWidth = 180;
 			float buttonHeight = 80;
 			if(isControl == true)
 			{
@@ -604,7 +604,7 @@ public class PlayerField
 		}
 		else if(isCombatDamageOrderSelector == true)
 		{
-			float buttonWidth = SLOT_HEIGHT;
+			float buttonWidth = 180;
 			float buttonHeight = 80;
 			if(isControl == true)
 			{
