@@ -1999,7 +1999,7 @@ public class GUIHelper {
 	/// <param name="color">カラー</param>
 	/// <param name="dirc">ゲージの伸びる方向</param>
 	/// <returns>None</returns>
-	public static void DrawTextureGauge(Rect rect, float now, float max, Texture2D image, Texture2D imageCap, float size, bool isDisable, Color color, GaugeDirc dirc = GaugeDirc.Right)
+	public static void DrawTextureGauge(Rect rect, float now, float max, Texture2D image, Texture2D imageCap, float scale, bool isDisable, Color color, GaugeDirc dirc = GaugeDirc.Right)
 	{
 		if(now < 0)
 		{
@@ -2018,12 +2018,12 @@ public class GUIHelper {
 			gWidth = (gWidth > rect.width) ? rect.width : gWidth;
 			
 			// ゲージ
-			DrawTexture(new Rect(rect.x, rect.y, gWidth * size, rect.height * size), image, new Rect(0, 0, gWidth, TextureHelper.GetTextureHeight(image)), isDisable, color, true);
+			DrawTexture(new Rect(rect.x, rect.y, gWidth * scale, rect.height * scale), image, new Rect(0, 0, gWidth, TextureHelper.GetTextureHeight(image)), isDisable, color, true);
 			
 			// RightCap
 			if(imageCap != null)
 			{
-				DrawTexture(new Rect(rect.x + gWidth * size, rect.y, TextureHelper.GetTextureWidth(imageCap) * size, TextureHelper.GetTextureHeight(imageCap) * size), imageCap, isDisable, color);
+				DrawTexture(new Rect(rect.x + gWidth * scale, rect.y, TextureHelper.GetTextureWidth(imageCap) * scale, TextureHelper.GetTextureHeight(imageCap) * scale), imageCap, isDisable, color);
 			}
 		}
 		else if(dirc == GaugeDirc.Up)
@@ -2033,12 +2033,12 @@ public class GUIHelper {
 			gHeight = (gHeight > rect.height) ? rect.height : gHeight;
 			
 			// ゲージ
-			DrawTexture(new Rect(rect.x, rect.y + (rect.height - gHeight) * size, rect.width * size, gHeight * size), image, new Rect(0, rect.height - gHeight, TextureHelper.GetTextureWidth(image), gHeight), isDisable, color, true);
+			DrawTexture(new Rect(rect.x, rect.y + (rect.height - gHeight) * scale, rect.width * scale, gHeight * scale), image, new Rect(0, rect.height - gHeight, TextureHelper.GetTextureWidth(image), gHeight), isDisable, color, true);
 			
 			// RightCap
 			if(imageCap != null)
 			{
-				DrawTexture(new Rect(rect.x, rect.y + (rect.height - gHeight) * size - TextureHelper.GetTextureHeight(imageCap) * size, TextureHelper.GetTextureWidth(imageCap) * size, TextureHelper.GetTextureHeight(imageCap) * size), imageCap, isDisable, color);
+				DrawTexture(new Rect(rect.x, rect.y + (rect.height - gHeight) * scale - TextureHelper.GetTextureHeight(imageCap) * scale, TextureHelper.GetTextureWidth(imageCap) * scale, TextureHelper.GetTextureHeight(imageCap) * scale), imageCap, isDisable, color);
 			}
 		}
 	}

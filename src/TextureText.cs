@@ -34,8 +34,8 @@ public class TextureText {
 		VCenter = 48,
 		VMask = 240,
 		
-		Default = 17,
-		Center = 51,
+		Default = Left | Top,
+		Center = HCenter | VCenter,
 	}
 
     public enum Style
