@@ -162,7 +162,7 @@ public class CardImageManager
 		rotationY = MathHelper.ClampAngle(rotationY); //回転角度0～2πに補正
 
 		Texture2D tex = null;
-		float w2;
+		float drawWidth;
 		if (CardImageManager.IsCardFace(rotationY)) //表面を表示中か判定
 		{
 			if (imageType == ImageType.Middle)
@@ -177,20 +177,19 @@ public class CardImageManager
 			{
 				tex = GetCardImageSmall(id);
 			}
-			w2 = Mathf.Cos(rotationY) * w;
+			drawWidth = Mathf.Cos(rotationY) * w;
 		}
 		else
 		{
 			tex = texCardBack; //裏表示カードここ
-			w2 = -Mathf.Cos(rotationY) * w;
+			drawWidth = -Mathf.Cos(rotationY) * w;
 		}
 		if (tex == null)
 		{
 			return ret;
 		}
 		
-		float x2 = x + w / 2f - w2 / 2f;
-		float y2 = y;
+		float drawX = x + w / 2f - drawWidth / 2f;
 		
 		//回転させているので、行列保存
 		Matrix4x4 mat = GUI.matrix;
@@ -199,15 +198,15 @@ public class CardImageManager
 		if (rotationZ != 0)
 		{
 			//回転の中心を算出
-			Vector2 pivot = new Vector2(x2 + w / 2, y2 + h - w / 2);
+			Vector2 pivot = new Vector2(drawX + w / 2, y + h - w / 2);
 			GUIHelper.RotateAroundPivot(rotationZ, pivot);
 		}
 
-		ret = GUIHelper.Button(new Rect(x2, y2, w2, h), tex, GUIHelper.ButtonEffectType.None, ColorHelper.ColorByAlpha(Color.white, alpha), out isLongDown);
+		ret = GUIHelper.Button(new Rect(drawX, y, drawWidth, h), tex, GUIHelper.ButtonEffectType.None, ColorHelper.ColorByAlpha(Color.white, alpha), out isLongDown);
 
 		if (isSelector)
 		{
-			GUIHelper.DrawRect(new Rect(x2, y2, w2, h), selectorColor, selectorLineWidth);
+			GUIHelper.DrawRect(new Rect(drawX, y, drawWidth, h), selectorColor, selectorLineWidth);
 		}
 
 		//行列を元に戻す

@@ -91,11 +91,11 @@ public class MultiSlideTextureManager {
 				item.mode			=SlideTexture.MODE.START_WAIT;
 				item.modeStartTime	=Time.time;
 			} else if (item.mode==SlideTexture.MODE.START_WAIT) {
-				float deltaTime		=1.0f;
+				float modeRatio		=1.0f;
 				if (item.startWaitTime>0.0f) {
-					deltaTime		=(Time.time-item.modeStartTime)/item.startWaitTime;
+					modeRatio		=(Time.time-item.modeStartTime)/item.startWaitTime;
 				}
-				if (deltaTime>=1.0f) {
+				if (modeRatio>=1.0f) {
 					item.mode		=SlideTexture.MODE.SLIDE_IN;
 					item.modeStartTime	=Time.time;
 				}
@@ -103,24 +103,24 @@ public class MultiSlideTextureManager {
 				item.size			=GetSlideSize(item.type, item.texture, -1.0f);
 				item.alpha			=GetSlideAlpha(item.type, -1.0f);
 			} else if (item.mode==SlideTexture.MODE.SLIDE_IN) {
-				float deltaTime		=1.0f;
+				float modeRatio		=1.0f;
 				if (item.slideInTime>0.0f) {
-					deltaTime		=(Time.time-item.modeStartTime)/item.slideInTime;
+					modeRatio		=(Time.time-item.modeStartTime)/item.slideInTime;
 				}
-				if (deltaTime>=1.0f) {
+				if (modeRatio>=1.0f) {
 					item.mode		=SlideTexture.MODE.SLIDE_WAIT;
 					item.modeStartTime	=Time.time;
 				} else {
-					item.pos		=GetSlidePos(item.type, item.texture, item.posBase, -1.0f+deltaTime);
-					item.size		=GetSlideSize(item.type, item.texture, -1.0f+deltaTime);
-					item.alpha		=GetSlideAlpha(item.type, -1.0f+deltaTime);
+					item.pos		=GetSlidePos(item.type, item.texture, item.posBase, -1.0f+modeRatio);
+					item.size		=GetSlideSize(item.type, item.texture, -1.0f+modeRatio);
+					item.alpha		=GetSlideAlpha(item.type, -1.0f+modeRatio);
 				}
 			} else if (item.mode==SlideTexture.MODE.SLIDE_WAIT) {
-				float deltaTime		=1.0f;
+				float modeRatio		=1.0f;
 				if (item.slideWaitTime>0.0f) {
-					deltaTime		=(Time.time-item.modeStartTime)/item.slideWaitTime;
+					modeRatio		=(Time.time-item.modeStartTime)/item.slideWaitTime;
 				}
-				if (deltaTime>=1.0f) {
+				if (modeRatio>=1.0f) {
 					item.mode		=SlideTexture.MODE.SLIDE_OUT;
 					item.modeStartTime	=Time.time;
 				}
@@ -128,24 +128,24 @@ public class MultiSlideTextureManager {
 				item.size			=GetSlideSize(item.type, item.texture, 0.0f);
 				item.alpha			=GetSlideAlpha(item.type, 0.0f);
 			} else if (item.mode==SlideTexture.MODE.SLIDE_OUT) {
-				float deltaTime		=1.0f;
+				float modeRatio		=1.0f;
 				if (item.slideOutTime>0.0f) {
-					deltaTime		=(Time.time-item.modeStartTime)/item.slideOutTime;
+					modeRatio		=(Time.time-item.modeStartTime)/item.slideOutTime;
 				}
-				if (deltaTime>=1.0f) {
+				if (modeRatio>=1.0f) {
 					item.mode		=SlideTexture.MODE.END_WAIT;
 					item.modeStartTime	=Time.time;
 				} else {
-					item.pos		=GetSlidePos(item.type, item.texture, item.posBase, deltaTime);
-					item.size		=GetSlideSize(item.type, item.texture, deltaTime);
-					item.alpha		=GetSlideAlpha(item.type, deltaTime);
+					item.pos		=GetSlidePos(item.type, item.texture, item.posBase, modeRatio);
+					item.size		=GetSlideSize(item.type, item.texture, modeRatio);
+					item.alpha		=GetSlideAlpha(item.type, modeRatio);
 				}
 			} else if (item.mode==SlideTexture.MODE.END_WAIT) {
-				float deltaTime		=1.0f;
+				float modeRatio		=1.0f;
 				if (item.endWaitTime>0.0f) {
-					deltaTime		=(Time.time-item.modeStartTime)/item.endWaitTime;
+					modeRatio		=(Time.time-item.modeStartTime)/item.endWaitTime;
 				}
-				if (deltaTime>=1.0f) {
+				if (modeRatio>=1.0f) {
 					item.mode		=SlideTexture.MODE.END;
 					item.modeStartTime	=Time.time;
 				}

@@ -21,8 +21,6 @@ public class RoomHostOptionWindow : Window
 	public RoomHostOptionWindow(Rect rectOpen, Rect rectClose, Texture2D texWin, OnCloseFinishHandler onCloseFinish)
 		: base(rectOpen, rectClose, texWin)
 	{
-		Rect rectScreen = GUIHelper.GetScreenAreaRect();
-
 		// 背景を暗幕にして入力を無効化
 		EnableDarkScreen(Consts.CommonDarkScreenColor);
 
@@ -284,7 +282,6 @@ public class RoomHostOptionWindow : Window
 			{
 				float buttonWidth = 300;
 				float buttonHeight = 80;
-				float buttonMargin = 10;
 				float buttonX = rectNow.x + (rectNow.width - buttonWidth) / 2;
 				float buttonY = rectNow.y + rectNow.height - buttonHeight - 20;
 				if(GUIHelper.Button(new Rect(buttonX, buttonY, buttonWidth, buttonHeight), CardStrings.GetString(CardStrings.ID.閉じる, CardGlobal.langage), 

@@ -74,10 +74,6 @@ public class SupplySelector {
 	public static void Update() {
 		if (!isFocus) return;
 
-		var pos = GUIHelper.GetMousePosition();
-		var mouseX = pos.x;
-		var mouseY = pos.y;
-
 		if (cardViewer.isOpen) {
 			cardViewer.Update();
 		}

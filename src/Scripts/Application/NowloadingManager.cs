@@ -8,7 +8,7 @@ public class NowloadingManager
 	private static Vector2 posNowloading;
 	private static Rect posIcon;
 	
-	private static float count;
+	private static float iconAngle;
 	
 	private static Texture2D texLogo;
 	private static Texture2D texIcon;
@@ -48,8 +48,8 @@ public class NowloadingManager
 
 	public static void Update ()
 	{
-		count += 10f;
-		count %= 360;
+		iconAngle += 10f;
+		iconAngle %= 360;
 	}
 	
 	public static void Draw ()
@@ -68,7 +68,7 @@ public class NowloadingManager
 			
 			ttNowLoading.Draw (posNowloading.x, posNowloading.y);
 			
-			GUIHelper.DrawTextureRotate (posIcon, texIcon, count, new Vector2 (posIcon.x + posIcon.width / 2f, posIcon.y + posIcon.height / 2f), Color.white);
+			GUIHelper.DrawTextureRotate (posIcon, texIcon, iconAngle, new Vector2 (posIcon.x + posIcon.width / 2f, posIcon.y + posIcon.height / 2f), Color.white);
 		}
 	}
 	

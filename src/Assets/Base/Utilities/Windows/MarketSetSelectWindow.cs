@@ -29,7 +29,6 @@ public class MarketSetSelectWindow : Window
 		string message, int messageFontSize, OnCloseFinishHandler onCloseFinish )
 		: base( rectOpen, rectClose, texWin )
 	{
-		Rect rect = GUIHelper.GetScreenAreaRect();
 		EnableDarkScreen( Consts.CommonDarkScreenColor );
 
 		this.message = message;
