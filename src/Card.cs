@@ -569,7 +569,7 @@ public class Card
 				pos = moveToPos;
 			}
 			else {
-				pos = Vector2.Lerp(pos, moveToPos, Time.deltaTime * MOVE_TO_THRESHOLD);
+				pos = Vector2.Lerp(pos, moveToPos, Time.deltaTime * 10f);
 			}
 		}
 		
@@ -603,7 +603,7 @@ public class Card
 				rotationY = lerpRotateToRotationY;
 			}
 			else {
-				rotationY = FloatHelper.Lerp(rotationY, lerpRotateToRotationY, Time.deltaTime * MOVE_TO_THRESHOLD);
+				rotationY = FloatHelper.Lerp(rotationY, lerpRotateToRotationY, Time.deltaTime * 10f);
 			}
 		}
 
@@ -612,10 +612,10 @@ public class Card
 		}
 
 		if( isTap ) {
-			rotationZ = FloatHelper.Lerp(rotationZ, -90f, Time.deltaTime * MOVE_TO_THRESHOLD);
+			rotationZ = FloatHelper.Lerp(rotationZ, -90f, Time.deltaTime * 10f);
 		}
 		else {
-			rotationZ = FloatHelper.Lerp(rotationZ, 0f, Time.deltaTime * MOVE_TO_THRESHOLD);
+			rotationZ = FloatHelper.Lerp(rotationZ, 0f, Time.deltaTime * 10f);
 		}
 
 		// ダメージリアクション（＝揺らす効果）カウンタを減らす

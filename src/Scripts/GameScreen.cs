@@ -351,13 +351,13 @@ public class GameScreen : BaseScreen
 		Rect screenRect = GUIHelper.GetScreenAreaRect();
 		
 		//プレイヤーデータの位置
-		CardGlobal.playerDataOwn.pos = new Vector2(screenRect.width - 10.0f - 220, screenRect.height / 2 + 2.0f);
-		CardGlobal.playerDataOpponent.pos = new Vector2(screenRect.width - 10.0f - 220, screenRect.height / 2 - 2.0f - 114);
+		CardGlobal.playerDataOwn.pos = new Vector2(screenRect.width - 10.0f - NetworkPlayerData.STATUS_FRAME_WIDTH, screenRect.height / 2 + 2.0f);
+		CardGlobal.playerDataOpponent.pos = new Vector2(screenRect.width - 10.0f - NetworkPlayerData.STATUS_FRAME_WIDTH, screenRect.height / 2 - 2.0f - NetworkPlayerData.STATUS_FRAME_HEIGHT);
 		CardGlobal.playerDataOwn.mana = 0;
 		CardGlobal.playerDataOpponent.mana = 0;
 		
 		//カードの位置
-		CardGlobal.playerDataOwn.deck.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f + 114.0f + 5.0f);
+		CardGlobal.playerDataOwn.deck.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f + NetworkPlayerData.STATUS_FRAME_HEIGHT + 5.0f);
 		CardGlobal.playerDataOpponent.deck.pos = new Vector2(screenRect.width - 128.0f - 10.0f, screenRect.height / 2.0f - 119.0f - 180.0f);
 		CardGlobal.playerDataOwn.hand.isControl = true;
 		CardGlobal.playerDataOwn.hand.isOwn = true;
@@ -2353,8 +2353,8 @@ public class GameScreen : BaseScreen
 
 					if (card != null)
 					{
-						float x = card.pos.x + (128.0f - textSize.x) / 2.0f;
-						float y = card.pos.y + (180.0f - textSize.y) / 2.0f;
+						float x = card.pos.x + (CardImageManager.GAME_SIZE_WIDTH - textSize.x) / 2.0f;
+						float y = card.pos.y + (CardImageManager.GAME_SIZE_HEIGHT - textSize.y) / 2.0f;
 						
 						GUIHelper.LabelOutline(new Vector2(x, y), text, labelStyle.fontSize, Color.white, Color.black);
 					}
